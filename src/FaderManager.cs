@@ -32,7 +32,7 @@ public class FaderManager : MonoBehaviour
     }
   }
 
-  public void FadeIn(TweenCallback callback)
+  public void FadeIn(TweenCallback callback = null)
   {
     var sq = DOTween.Sequence();
     // The image stays as it is for 0.5 s, then fades to transparent over 2 s, so the callback
