@@ -175,10 +175,10 @@ public class ChallengeCompleteUIController : MonoBehaviour
     void ShowTotalScore()
     {
         // A zero from the leaderboard (or none yet) falls back to the local best stored under the
-        // level name.
+        // file name.
         if (highScore == 0)
         {
-            highScore = PlayerPrefs.GetInt(GameManager.Instance.currentLevel.levelName, 0);
+            highScore = PlayerPrefs.GetInt(GameManager.Instance.currentLevel.fileName, 0);
         }
         // An equal score counts as a new best and is reported and saved again.
         if (highScore > totalScore)
@@ -193,9 +193,9 @@ public class ChallengeCompleteUIController : MonoBehaviour
             newHighScoreTextLabel.gameObject.SetActive(true);
             highScoreText.gameObject.SetActive(false);
             GameManager.Instance.reportHighScore(GameManager.Instance.currentLevel.levelName, totalScore);
-            // Saved locally under the level name so the next run can fall back to it when the
-            // leaderboard gives nothing.
-            PlayerPrefs.SetInt(GameManager.Instance.currentLevel.levelName, totalScore);
+            // Saved locally under the file name, where the level list reads it and where the next
+            // run can fall back to it when the leaderboard gives nothing.
+            PlayerPrefs.SetInt(GameManager.Instance.currentLevel.fileName, totalScore);
             animateHighScoreTextLabel();
         }
         animateShowButtons();

@@ -341,7 +341,7 @@ public class LevelManager : MonoBehaviour
         }
 
         MessageDispatcher.SendMessage("Pause Timer");
-        MessageDispatcher.SendMessage("Pause Countdown");
+        MessageDispatcher.SendMessage("Pause Count Down");
         MessageDispatcher.SendMessage("Hide Game UI");
 
         // The index is reset so that the next load starts from the first section.

@@ -112,8 +112,6 @@ public class LevelSessionController : MonoBehaviour
         MessageDispatcher.AddListener("Fragment Collected",
         increaseFragmentsCollected);
 
-        // These listen for "Pause Count Down". LevelManager sends "Pause Countdown", which is a
-        // different message name.
         MessageDispatcher.AddListener("Pause Count Down",
 PauseCountDown);
         MessageDispatcher.AddListener("Start Count Down",

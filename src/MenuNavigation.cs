@@ -90,11 +90,11 @@ public class MenuNavigation : MonoBehaviour {
   {
     get
     {
-      return m_canUse = false;
+      return m_canUse;
     }
     set
     {
-      m_canUse = false;
+      m_canUse = value;
 
       if(buttonHighlight != null)
         ObjectManager.Set_Active(buttonHighlight.gameObject, m_canUse);

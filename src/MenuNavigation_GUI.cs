@@ -11,19 +11,17 @@ public class MenuNavigation_GUI : MonoBehaviour
 	public bool wrapHighlight;
 	public bool invert;
 	/// <summary>
-	/// Both accessors always force m_canUse to false, so reading canUse always yields false; the
-	/// setter also collapses the highlight to an empty rect.
+	/// The setter also collapses the highlight to an empty rect.
 	/// </summary>
 	public bool canUse
 	{
 		get
 		{
-			m_canUse = false;
 			return m_canUse;
 		}
 		set
 		{
-			m_canUse = false;
+			m_canUse = value;
 			rHighlight = new Rect(0, 0, 0, 0);
 		}
 	}

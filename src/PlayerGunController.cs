@@ -79,6 +79,8 @@ public class PlayerGunController : MonoBehaviour
         // message is sent.
         MessageDispatcher.AddListener("Disable Guns", DisableGuns, true);
         MessageDispatcher.AddListener("Enable Guns", EnableGuns, true);
+        MessageDispatcher.AddListener("Disable Controls", DisableControls);
+        MessageDispatcher.AddListener("Enable Controls", EnableControls);
     }
 
     protected virtual void OnDisable()
@@ -89,6 +91,8 @@ public class PlayerGunController : MonoBehaviour
 
         MessageDispatcher.RemoveListener("Disable Guns", DisableGuns);
         MessageDispatcher.RemoveListener("Enable Guns", EnableGuns);
+        MessageDispatcher.RemoveListener("Disable Controls", DisableControls);
+        MessageDispatcher.RemoveListener("Enable Controls", EnableControls);
     }
 
     private void DisableGuns(IMessage message)
@@ -103,10 +107,6 @@ public class PlayerGunController : MonoBehaviour
         gunsEnabled = true;
     }
 
-    /// <summary>
-    /// These handlers are never registered in OnEnable, so controlsEnabled stays true unless they
-    /// are called from somewhere else.
-    /// </summary>
     private void DisableControls(IMessage message)
     {
         controlsEnabled = false;

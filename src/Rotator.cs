@@ -9,10 +9,11 @@ public class Rotator : MonoBehaviour
     // Default our speed to 10
     public float rotationSpeed = 10f;
 
-    /// <summary>
-    /// Nothing in this class calls Create, so randomStartRotation has no effect from the shown
-    /// code.
-    /// </summary>
+    void Start()
+    {
+        Create();
+    }
+
     private void Create()
     {
         if (randomStartRotation)
