@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using InControl;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: builds the first scene, then runs the commands read from standard input, one a line,
+/// in frames of 1/60 s, and quits at the end of input. See README for the commands.
+/// </summary>
+public static class Program {
+    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+    static Vector2 touch;
+
+    public static void Main(string[] args) {
+        PlayerPrefs.FilePath = "player.prefs";
+        Scenes.RegisterAll();
+        string first = args.Length > 0 ? args[0] : "Splash";
+        SceneManager.LoadScene("Splash");
+        if (first != "Splash" && first != "MainMenu") {
+            // As a developer opens a scene in the editor: the game starts as usual, GameManager kept.
+            for (int i = 0; i < 60 * 30 && Scenes.Current != "MainMenu"; i++) Engine.Frame();
+            if (first == "GameplayScene") GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[0]);
+            else SceneManager.LoadScene(first);
+        }
+        string line;
+        while ((line = Console.ReadLine()) != null) {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Engine.Log("> " + line);
+            try {
+                if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries))) Engine.Log("[Host] unknown command: " + line);
+            } catch (Exception e) {
+                Engine.Log("[Host] " + line + ": " + e.GetType().Name + ": " + e.Message);
+            }
+        }
+    }
+
+    /// <summary>Runs one command; false when it is not one.</summary>
+    static bool Run(string[] a) {
+        string arg1 = a.Length > 1 ? a[1] : null;
+        switch (a[0]) {
+            case "wait": Engine.Run(F(arg1)); return true;
+            case "key": Input.PressKey(Key(arg1)); Frames(2); return true;
+            case "hold": Input.HoldKey(Key(arg1), true); Frames(1); return true;
+            case "release": Input.HoldKey(Key(arg1), false); Frames(1); return true;
+            case "pad": Pad(arg1).SetPressed(true); Frames(1); Pad(arg1).SetPressed(false); Frames(1); return true;
+            case "padhold": Pad(arg1).SetPressed(true); Frames(1); return true;
+            case "padrelease": Pad(arg1).SetPressed(false); Frames(1); return true;
+            case "touch": return Touch(a);
+            case "mouse":
+                if (a.Length < 5 || (arg1 != "down" && arg1 != "up")) return false;
+                Input.SetMousePosition(new Vector3(F(a[3]), F(a[4]), 0));
+                Input.SetMouseButton(int.Parse(a[2], Inv), arg1 == "down");
+                Frames(1);
+                return true;
+            case "scroll": Input.SetScroll(F(arg1)); Frames(1); return true;
+            case "click": return Click(a);
+            case "level":
+                GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[int.Parse(arg1, Inv)]);
+                Frames(1);
+                return true;
+            case "pref": PlayerPrefs.SetInt(arg1, int.Parse(a[2], Inv)); return true;
+            case "screen": Screen(); return true;
+        }
+        return false;
+    }
+
+    static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+    static float F(string s) => float.Parse(s, Inv);
+    static KeyCode Key(string s) => Enum.Parse<KeyCode>(s, true);
+    static InputControl Pad(string s) => InputManager.ActiveDevice.GetControl(Enum.Parse<InputControlType>(s, true));
+
+    /// <summary>touch began [X Y] (default: the screen's middle) / touch moved DX DY / touch ended.</summary>
+    static bool Touch(string[] a) {
+        Vector2 delta = Vector2.zero;
+        TouchPhase phase;
+        switch (a.Length > 1 ? a[1] : "") {
+            case "began":
+                phase = TouchPhase.Began;
+                touch = a.Length > 3 ? new Vector2(F(a[2]), F(a[3])) : new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+                break;
+            case "moved":
+                phase = TouchPhase.Moved;
+                delta = new Vector2(F(a[2]), F(a[3]));
+                touch += delta;
+                break;
+            case "ended": phase = TouchPhase.Ended; break;
+            default: return false;
+        }
+        Input.SetTouch(phase, touch, delta);
+        Frames(1);
+        return true;
+    }
+
+    /// <summary>What a UI button's event does: SendMessage to the named active object, with an
+    /// int, float or string argument.</summary>
+    static bool Click(string[] a) {
+        if (a.Length < 3) return false;
+        GameObject go = GameObject.Find(a[1]);
+        if (go == null) {
+            Engine.Log("[Host] no active object " + a[1]);
+            return true;
+        }
+        if (a.Length < 4) go.SendMessage(a[2]);
+        else {
+            string s = string.Join(" ", a, 3, a.Length - 3);
+            if (int.TryParse(s, NumberStyles.Integer, Inv, out int i)) go.SendMessage(a[2], i);
+            else if (float.TryParse(s, NumberStyles.Float, Inv, out float f)) go.SendMessage(a[2], f);
+            else go.SendMessage(a[2], s);
+        }
+        Frames(1);
+        return true;
+    }
+
+    /// <summary>Prints what a person would see: the scene, each active UI element, the player and
+    /// the camera.</summary>
+    static void Screen() {
+        var sb = new StringBuilder("[Screen] scene " + Scenes.Current);
+        foreach (GameObject go in new List<GameObject>(Engine.Objects)) {
+            if (!go.activeInHierarchy) continue;
+            var parts = new List<string>();
+            var text = go.GetComponent<Text>();
+            if (text != null && text.enabled) parts.Add("\"" + text.text + "\"");
+            var tmp = go.GetComponent<TextMeshProUGUI>();
+            if (tmp != null && tmp.enabled) parts.Add("\"" + tmp.text + "\"");
+            var image = go.GetComponent<Image>();
+            if (image != null && image.enabled) parts.Add(image.type == Image.Type.Filled ? "fill " + N(image.fillAmount) : "alpha " + N(image.color.a));
+            var group = go.GetComponent<CanvasGroup>();
+            if (group != null) parts.Add("group " + N(group.alpha));
+            var slider = go.GetComponent<Slider>();
+            if (slider != null) parts.Add("slider " + N(slider.value));
+            var button = go.GetComponent<Button>();
+            if (button != null) parts.Add(button.enabled ? "button" : "button off");
+            if (parts.Count > 0) sb.Append("\n  " + go.name + ": " + string.Join(", ", parts));
+        }
+        GameObject player = GameObject.Find("Player");
+        if (player != null) sb.Append("\n  Player at " + V(player.transform.position));
+        if (Camera.main != null) sb.Append("\n  Camera at " + V(Camera.main.transform.position));
+        Engine.Log(sb.ToString());
+    }
+
+    static string N(float f) => f.ToString("0.##", Inv);
+    static string V(Vector3 v) => "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")";
+}
