@@ -1,0 +1,61 @@
+// Stand-in for UnityEngine (Unity engine): AudioSource, AudioClip, AudioListener. Not Unity: no sound;
+// each sound started prints a line with its clip's name.
+using System.IO;
+
+namespace UnityEngine {
+    /// <summary>A sound: name and length (from the wav header; 0 when it has none).</summary>
+    public sealed class AudioClip : Object {
+        public float length { get; private set; }
+        public int frequency { get; private set; } = 44100;
+        public int channels { get; private set; } = 1;
+
+        internal static AudioClip FromWav(string file) {
+            var c = new AudioClip { name = Path.GetFileNameWithoutExtension(file) };
+            var b = File.ReadAllBytes(file);
+            if (b.Length >= 44 && b[0] == 'R' && b[8] == 'W') {
+                c.channels = System.BitConverter.ToInt16(b, 22);
+                c.frequency = System.BitConverter.ToInt32(b, 24);
+                int bytesPerSec = System.BitConverter.ToInt32(b, 28);
+                if (bytesPerSec > 0) c.length = (b.Length - 44) / (float)bytesPerSec;
+            }
+            return c;
+        }
+    }
+
+    /// <summary>Plays clips as state: isPlaying from Play until Stop/Pause or the clip's end (a clip of length 0 never ends).</summary>
+    public sealed class AudioSource : Behaviour {
+        public AudioClip clip;
+        public float volume = 1f, pitch = 1f;
+        public bool mute, loop, playOnAwake = true;
+        [System.NonSerialized] bool playing;
+        [System.NonSerialized] float started;
+
+        public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - started < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
+        public float time => playing ? Time.time - started : 0f;
+
+        bool CanPlay() {
+            if (isActiveAndEnabled) return true;
+            Engine.Log("[AudioSource] Can not play a disabled audio source");
+            return false;
+        }
+
+        public void Play() {
+            if (!CanPlay()) return;
+            playing = true;
+            started = Time.time;
+            Engine.Log("[AudioSource] Play " + (clip == null ? "(no clip)" : clip.name));
+        }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) {
+            if (!CanPlay() || oneShot == null) return;
+            Engine.Log("[AudioSource] PlayOneShot " + oneShot.name);
+        }
+        public void Pause() => playing = false;
+        public void UnPause() => playing = clip != null;
+        public void Stop() => playing = false;
+    }
+
+    public sealed class AudioListener : Behaviour {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+}

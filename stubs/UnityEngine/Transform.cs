@@ -1,0 +1,134 @@
+// Stand-in for UnityEngine (Unity engine): Transform and RectTransform. Not Unity: the least that
+// lets the scripts run.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public enum Space { World, Self }
+
+    /// <summary>Position, rotation and scale, local to the parent; world values derived through the parents.</summary>
+    public class Transform : Component, IEnumerable {
+        internal readonly List<Transform> children = new List<Transform>();
+        [System.NonSerialized] Transform parentT;
+        Vector3 localPos;
+        Quaternion localRot = Quaternion.identity;
+        Vector3 localScl = Vector3.one;
+
+        public Vector3 localPosition { get => localPos; set => localPos = value; }
+        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        public Vector3 localScale { get => localScl; set => localScl = value; }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+
+        public Vector3 position {
+            get => parentT == null ? localPos : parentT.TransformPoint(localPos);
+            set => localPos = parentT == null ? value : parentT.InverseTransformPoint(value);
+        }
+        public Quaternion rotation {
+            get => parentT == null ? localRot : parentT.rotation * localRot;
+            set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 right => rotation * Vector3.right;
+
+        public Vector3 TransformPoint(Vector3 p) {
+            var v = localPos + localRot * Vector3.Scale(localScl, p);
+            return parentT == null ? v : parentT.TransformPoint(v);
+        }
+        public Vector3 InverseTransformPoint(Vector3 p) {
+            var v = parentT == null ? p : parentT.InverseTransformPoint(p);
+            v = Quaternion.Inverse(localRot) * (v - localPos);
+            return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
+            position += relativeTo == Space.Self ? rotation * translation : translation;
+        }
+        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
+
+        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRot = localRot * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
+            if (relativeTo == Space.Self) localRot = localRot * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition) {
+            var d = worldPosition - position;
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
+        }
+
+        // ---- hierarchy ----
+
+        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
+        public void SetSiblingIndex(int index) {
+            if (parentT == null) return;
+            parentT.children.Remove(this);
+            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
+        }
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+
+        /// <summary>Child by name, or a path of names separated by '/'.</summary>
+        public Transform Find(string n) {
+            var t = this;
+            foreach (var part in n.Split('/')) {
+                Transform hit = null;
+                foreach (var c in t.children) if (c.name == part) { hit = c; break; }
+                if (hit == null) return null;
+                t = hit;
+            }
+            return t;
+        }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays) {
+            if (p == parentT) return;
+            Vector3 pos = position, scl = lossyScale;
+            Quaternion rot = rotation;
+            bool wasActive = gameObject.activeInHierarchy;
+            DetachFromParent();
+            parentT = p;
+            if (p != null) p.children.Add(this);
+            if (worldPositionStays) {
+                position = pos;
+                rotation = rot;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scl.x, ps.x), Div(scl.y, ps.y), Div(scl.z, ps.z));
+            }
+            if (wasActive != gameObject.activeInHierarchy) Engine.RefreshTree(gameObject);
+        }
+
+        internal void DetachFromParent() {
+            parentT?.children.Remove(this);
+            parentT = null;
+        }
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
+
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+    }
+
+    /// <summary>A UI element's transform: anchored position and size kept as state.</summary>
+    public sealed class RectTransform : Transform {
+        public Vector2 anchoredPosition { get => (Vector2)localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+    }
+}
