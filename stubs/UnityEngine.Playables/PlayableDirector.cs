@@ -12,17 +12,17 @@ namespace UnityEngine.Playables {
     public sealed class PlayableDirector : Behaviour {
         public PlayableAsset playableAsset;
         [System.NonSerialized] internal int run;
-        [System.NonSerialized] float started;
+        [System.NonSerialized] float startedAt;
         [System.NonSerialized] bool playing;
 
-        public PlayState state => playing && (playableAsset == null || Time.time - started < playableAsset.duration) ? PlayState.Playing : PlayState.Paused;
-        public double time => playing ? Time.time - started : 0;
+        public PlayState state => playing && (playableAsset == null || Time.time - startedAt < playableAsset.duration) ? PlayState.Playing : PlayState.Paused;
+        public double time => playing ? Time.time - startedAt : 0;
         public double duration => playableAsset?.duration ?? 0;
 
         public void Play() {
             run++;
             playing = true;
-            started = Time.time;
+            startedAt = Time.time;
             playableAsset?.Started(this, run);
         }
         public void Play(PlayableAsset asset) { playableAsset = asset; Play(); }

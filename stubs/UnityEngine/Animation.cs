@@ -41,13 +41,13 @@ namespace UnityEngine {
         public float duration = 5f;
         public bool loop;
         [System.NonSerialized] bool playing;
-        [System.NonSerialized] float started;
+        [System.NonSerialized] float startedAt;
 
         public MainModule main => new MainModule(this);
         public bool isPlaying => IsAlive();
         public bool isStopped => !IsAlive();
-        public bool IsAlive(bool withChildren = true) => playing && (loop || Time.time - started < duration);
-        public void Play(bool withChildren = true) { playing = true; started = Time.time; }
+        public bool IsAlive(bool withChildren = true) => playing && (loop || Time.time - startedAt < duration);
+        public void Play(bool withChildren = true) { playing = true; startedAt = Time.time; }
         public void Stop(bool withChildren = true) => playing = false;
         public void Pause(bool withChildren = true) => playing = false;
         public void Clear(bool withChildren = true) { }

@@ -28,10 +28,10 @@ namespace UnityEngine {
         public float volume = 1f, pitch = 1f;
         public bool mute, loop, playOnAwake = true;
         [System.NonSerialized] bool playing;
-        [System.NonSerialized] float started;
+        [System.NonSerialized] float startedAt;
 
-        public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - started < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
-        public float time => playing ? Time.time - started : 0f;
+        public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - startedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
+        public float time => playing ? Time.time - startedAt : 0f;
 
         bool CanPlay() {
             if (isActiveAndEnabled) return true;
@@ -42,7 +42,7 @@ namespace UnityEngine {
         public void Play() {
             if (!CanPlay()) return;
             playing = true;
-            started = Time.time;
+            startedAt = Time.time;
             Engine.Log("[AudioSource] Play " + (clip == null ? "(no clip)" : clip.name));
         }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) {

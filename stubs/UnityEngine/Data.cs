@@ -105,7 +105,7 @@ namespace UnityEngine {
                         if (ti.Kind != JsonTypeInfoKind.Object) return;
                         for (int i = ti.Properties.Count - 1; i >= 0; i--) {
                             var m = ti.Properties[i].AttributeProvider as FieldInfo;
-                            if (m == null || m.IsNotSerialized) ti.Properties.RemoveAt(i);
+                            if (m == null || m.IsDefined(typeof(NonSerializedAttribute))) ti.Properties.RemoveAt(i);
                         }
                     }
                 }
