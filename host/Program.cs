@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using InControl;
 using TMPro;
@@ -23,7 +24,7 @@ public static class Program {
         SceneManager.LoadScene("Splash");
         if (first != "Splash" && first != "MainMenu") {
             // As a developer opens a scene in the editor: the game starts as usual, GameManager kept.
-            for (int i = 0; i < 60 * 30 && Scenes.Current != "MainMenu"; i++) Engine.Frame();
+            for (int i = 0; i < 60 * 30 && SceneManager.GetActiveScene().name != "MainMenu"; i++) Engine.Frame();
             if (first == "GameplayScene") GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[0]);
             else SceneManager.LoadScene(first);
         }
@@ -97,21 +98,25 @@ public static class Program {
         return true;
     }
 
-    /// <summary>What a UI button's event does: SendMessage to the named active object, with an
-    /// int, float or string argument.</summary>
+    /// <summary>What a UI element's event does: `click OBJECT` raises the named active button's onClick;
+    /// `click OBJECT METHOD [ARG]` sends the method, ARG converted to its parameter's type.</summary>
     static bool Click(string[] a) {
-        if (a.Length < 3) return false;
+        if (a.Length < 2) return false;
         GameObject go = GameObject.Find(a[1]);
-        if (go == null) {
-            Engine.Log("[Host] no active object " + a[1]);
-            return true;
-        }
-        if (a.Length < 4) go.SendMessage(a[2]);
+        if (go == null) Engine.Log("[Host] no active object " + a[1]);
+        else if (a.Length == 2) {
+            Button b = go.GetComponent<Button>();
+            if (b == null) Engine.Log("[Host] " + a[1] + " is no button");
+            else b.onClick.Invoke();
+        } else if (a.Length == 3) go.SendMessage(a[2]);
         else {
-            string s = string.Join(" ", a, 3, a.Length - 3);
-            if (int.TryParse(s, NumberStyles.Integer, Inv, out int i)) go.SendMessage(a[2], i);
-            else if (float.TryParse(s, NumberStyles.Float, Inv, out float f)) go.SendMessage(a[2], f);
-            else go.SendMessage(a[2], s);
+            object arg = string.Join(" ", a, 3, a.Length - 3);
+            foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+                if (typeof(MonoBehaviour).IsAssignableFrom(t) && go.GetComponent(t) != null)
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (m.Name == a[2] && m.GetParameters().Length == 1 && arg is string)
+                            arg = Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, Inv);
+            go.SendMessage(a[2], arg);
         }
         Frames(1);
         return true;
@@ -120,7 +125,7 @@ public static class Program {
     /// <summary>Prints what a person would see: the scene, each active UI element, the player and
     /// the camera.</summary>
     static void Screen() {
-        var sb = new StringBuilder("[Screen] scene " + Scenes.Current);
+        var sb = new StringBuilder("[Screen] scene " + SceneManager.GetActiveScene().name);
         foreach (GameObject go in new List<GameObject>(Engine.Objects)) {
             if (!go.activeInHierarchy) continue;
             var parts = new List<string>();

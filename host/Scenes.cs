@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -7,19 +8,12 @@ using UnityEngine.UI;
 /// and the tests register them; SceneManager.LoadScene builds the named one.
 /// </summary>
 public static partial class Scenes {
-    /// <summary>Name of the scene built last.</summary>
-    public static string Current { get; private set; }
-
     public static void RegisterAll() {
-        Register("Splash", BuildSplash);
-        Register("MainMenu", BuildMainMenu);
-        Register("GameplayScene", BuildGameplayScene);
-        Register("CreditsScene", BuildCreditsScene);
-        Register("LevelEditor", BuildLevelEditor);
-    }
-
-    static void Register(string name, System.Action build) {
-        Engine.RegisterScene(name, () => { Current = name; build(); });
+        Engine.RegisterScene("Splash", BuildSplash);
+        Engine.RegisterScene("MainMenu", BuildMainMenu);
+        Engine.RegisterScene("GameplayScene", BuildGameplayScene);
+        Engine.RegisterScene("CreditsScene", BuildCreditsScene);
+        Engine.RegisterScene("LevelEditor", BuildLevelEditor);
     }
 
     /// <summary>A new object under parent (local position pos), with the components of the given types.</summary>
@@ -90,14 +84,27 @@ public static partial class Scenes {
         Node("MenuOrientationChecker").AddComponent<MenuOrientationChecker>();
 
         var sliderController = Node("SliderController").AddComponent<SliderController>();
-        sliderController.sensitivitySlider = Node("SensitivitySlider", canvas.transform, new Vector3(0, -300, 0)).AddComponent<Slider>();
 
+        var slider = Node("SensitivitySlider", canvas.transform, new Vector3(0, -300, 0)).AddComponent<Slider>();
+        slider.onValueChanged.AddListener(sliderController.OnSliderValueChanged);
+        sliderController.sensitivitySlider = slider;
+
+        // The buttons' events: each plays the selection sound, then calls the game.
         var nav = Node("MenuNavigation", canvas.transform).AddComponent<MenuNavigation>();
         nav.direction = MenuNavigation.NavDirection.Vertical;
         var row = new MenuNavigation.NavigationRow();
-        string[] buttons = { "Play", "Leaderboards", "Remove Ads", "Options", "Credits" };
-        for (int i = 0; i < buttons.Length; i++)
-            row.columns.Add(MenuButton(buttons[i].Replace(" ", "") + "Button", nav.transform, buttons[i], new Vector3(0, 200 - 100 * i, 0)).transform);
+        var calls = new (string, UnityAction)[] {
+            ("Play", () => GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[0])),
+            ("Leaderboards", () => GameManager.Instance.ShowLeaderBoard(GameManager.Instance.levels.levels[0].levelName)),
+            ("Remove Ads", () => GameManager.Instance.initiateAdsPurchase()),
+            ("Credits", () => GameManager.Instance.showCredits()),
+        };
+        for (int i = 0; i < calls.Length; i++) {
+            Button b = MenuButton(calls[i].Item1.Replace(" ", "") + "Button", nav.transform, calls[i].Item1, new Vector3(0, 200 - 100 * i, 0));
+            b.onClick.AddListener(audio.playSelectionSound);
+            b.onClick.AddListener(calls[i].Item2);
+            row.columns.Add(b.transform);
+        }
         nav.rows.Add(row);
         nav.buttonHighlight = Node("ButtonHighlight", nav.transform).AddComponent<Image>().transform;
 
@@ -132,8 +139,9 @@ public static partial class Scenes {
         group.blocksRaycasts = false;
         Label("CreditsTitle", canvas.transform, "Credits", new Vector3(0, 300, 0));
         Label("CreditsText", canvas.transform, "Thanks for playing!", new Vector3(0, 0, 0));
-        MenuButton("BackButton", canvas.transform, "Back", new Vector3(0, -300, 0));
+        Button back = MenuButton("BackButton", canvas.transform, "Back", new Vector3(0, -300, 0));
         var credits = Node("CreditsSceneController").AddComponent<CreditsSceneController>();
+        back.onClick.AddListener(credits.BackToMainMenu);
         credits.camera = camera.gameObject;
         credits.cameraScrollLayer = scrollLayer;
         credits.creditsCanvas = group;
