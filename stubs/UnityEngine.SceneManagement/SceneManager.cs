@@ -4,7 +4,6 @@ namespace UnityEngine.SceneManagement {
     public struct Scene {
         public string name { get; }
         internal Scene(string name) { this.name = name; }
-        public bool IsValid() => !string.IsNullOrEmpty(name);
     }
 
     /// <summary>Loads a registered scene at the end of the frame (at once outside a frame).</summary>

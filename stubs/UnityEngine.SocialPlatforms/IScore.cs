@@ -16,7 +16,5 @@ namespace UnityEngine.SocialPlatforms {
 }
 
 namespace UnityEngine.SocialPlatforms.GameCenter {
-    public class GameCenterPlatform {
-        public static void ShowDefaultAchievementCompletionBanner(bool value) { }
-    }
+    public class GameCenterPlatform { }
 }

@@ -8,12 +8,8 @@ namespace UnityEngine.Timeline {
     /// <summary>A named timeline. Stand-in member AddSignal: an action run that long after PlayableDirector.Play.</summary>
     public class TimelineAsset : PlayableAsset {
         readonly List<(float time, Action action)> signals = new List<(float, Action)>();
-        float length;
-
         /// <summary>Stand-in member: runs the action that many seconds after the director plays this timeline.</summary>
-        public void AddSignal(float time, Action action) { signals.Add((time, action)); length = Math.Max(length, time); }
-
-        public override double duration => length;
+        public void AddSignal(float time, Action action) => signals.Add((time, action));
 
         internal override void Started(PlayableDirector director, int run) {
             foreach (var (time, action) in signals) {

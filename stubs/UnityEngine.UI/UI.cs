@@ -6,31 +6,23 @@ namespace UnityEngine.UI {
     /// <summary>Something drawn on a canvas: a color.</summary>
     public abstract class Graphic : MonoBehaviour {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public sealed class Image : Graphic {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public Sprite sprite;
         public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
-    }
-
-    public sealed class RawImage : Graphic {
-        public Texture texture;
     }
 
     public sealed class Text : Graphic {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : MonoBehaviour {
         public bool interactable = true;
     }
 
-    /// <summary>onClick is what a click does; the host raises it (or sends the method it names).</summary>
+    /// <summary>onClick is what a click does (the host raises it, or sends the method a button names).</summary>
     public sealed class Button : Selectable {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
@@ -40,29 +32,24 @@ namespace UnityEngine.UI {
     public sealed class Slider : Selectable {
         public class SliderEvent : UnityEvent<float> { }
         public float minValue, maxValue = 1f;
-        public bool wholeNumbers;
         float val;
         public SliderEvent onValueChanged = new SliderEvent();
         public float value {
             get => val;
             set {
-                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                float v = Mathf.Clamp(value, minValue, maxValue);
                 if (v == val) return;
                 val = v;
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue => maxValue == minValue ? 0 : (val - minValue) / (maxValue - minValue);
     }
 
-    /// <summary>Text entry; setting text raises onValueChanged.</summary>
+    /// <summary>Text entry; a change of text raises onValueChanged.</summary>
     public sealed class InputField : Selectable {
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
         string value = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public Text textComponent;
         public string text {
             get => value;
             set { var v = value ?? ""; if (v == this.value) return; this.value = v; onValueChanged.Invoke(v); }

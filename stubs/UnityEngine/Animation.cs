@@ -7,49 +7,31 @@ namespace UnityEngine {
     public sealed class Animator : Behaviour {
         [System.NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         List<(string trigger, float time, string method)> events = new List<(string, float, string)>();
-        public float speed = 1f;
 
         /// <summary>Stand-in member: when the trigger is set, SendMessage(method) to this object that many seconds later.</summary>
         public void AddEvent(string trigger, float time, string method) => events.Add((trigger, time, method));
 
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetTrigger(string name) {
             parameters[name] = true;
             if (!isActiveAndEnabled) return;
             foreach (var (trigger, time, method) in events)
                 if (trigger == name) {
                     string m = method;
-                    Engine.Schedule(time / Mathf.Max(speed, 1e-4f), () => gameObject.SendMessage(m), this);
+                    Engine.Schedule(time, () => gameObject.SendMessage(m), this);
                 }
         }
     }
 
     /// <summary>Play state: alive while playing, for its duration (always when looping).</summary>
     public sealed class ParticleSystem : Component {
-        public struct MainModule {
-            readonly ParticleSystem ps;
-            internal MainModule(ParticleSystem p) { ps = p; }
-            public float duration { get => ps.duration; set => ps.duration = value; }
-            public bool loop { get => ps.loop; set => ps.loop = value; }
-        }
-
         public float duration = 5f;
         public bool loop;
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float startedAt;
 
-        public MainModule main => new MainModule(this);
-        public bool isPlaying => IsAlive();
-        public bool isStopped => !IsAlive();
         public bool IsAlive(bool withChildren = true) => playing && (loop || Time.time - startedAt < duration);
         public void Play(bool withChildren = true) { playing = true; startedAt = Time.time; }
         public void Stop(bool withChildren = true) => playing = false;
-        public void Pause(bool withChildren = true) => playing = false;
-        public void Clear(bool withChildren = true) { }
     }
 }

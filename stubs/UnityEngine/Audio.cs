@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine): AudioSource, AudioClip, AudioListener. Not Unity: no sound;
+// Stand-in for UnityEngine (Unity engine): AudioSource and AudioClip. Not Unity: no sound;
 // each sound started prints a line with its clip's name.
 using System.IO;
 
@@ -6,15 +6,15 @@ namespace UnityEngine {
     /// <summary>A sound: name and length (from the wav header; 0 when it has none).</summary>
     public sealed class AudioClip : Object {
         public float length { get; private set; }
-        public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 1;
+
+        /// <summary>A clip of lengthSamples samples (silent here).</summary>
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = frequency > 0 ? lengthSamples / (float)frequency : 0 };
 
         internal static AudioClip FromWav(string file) {
             var c = new AudioClip { name = Path.GetFileNameWithoutExtension(file) };
             var b = File.ReadAllBytes(file);
             if (b.Length >= 44 && b[0] == 'R' && b[8] == 'W') {
-                c.channels = System.BitConverter.ToInt16(b, 22);
-                c.frequency = System.BitConverter.ToInt32(b, 24);
                 int bytesPerSec = System.BitConverter.ToInt32(b, 28);
                 if (bytesPerSec > 0) c.length = (b.Length - 44) / (float)bytesPerSec;
             }
@@ -22,16 +22,16 @@ namespace UnityEngine {
         }
     }
 
-    /// <summary>Plays clips as state: isPlaying from Play until Stop/Pause or the clip's end (a clip of length 0 never ends).</summary>
+    /// <summary>Plays clips as state: isPlaying from Play until Stop/Pause or the clip's end (unless it loops;
+    /// a clip of length 0 never ends).</summary>
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
-        public bool mute, loop, playOnAwake = true;
+        public bool mute, loop;
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float startedAt;
 
         public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - startedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
-        public float time => playing ? Time.time - startedAt : 0f;
 
         bool CanPlay() {
             if (isActiveAndEnabled) return true;
@@ -50,12 +50,6 @@ namespace UnityEngine {
             Engine.Log("[AudioSource] PlayOneShot " + oneShot.name);
         }
         public void Pause() => playing = false;
-        public void UnPause() => playing = clip != null;
         public void Stop() => playing = false;
-    }
-
-    public sealed class AudioListener : Behaviour {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

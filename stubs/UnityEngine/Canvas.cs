@@ -1,19 +1,11 @@
-// Stand-in for UnityEngine (Unity engine): Canvas, CanvasGroup, Sprite. Not Unity: nothing is drawn;
-// these keep their state.
+// Stand-in for UnityEngine (Unity engine): Canvas and CanvasGroup. Not Unity: nothing is drawn; these keep
+// their state.
 namespace UnityEngine {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public sealed class Canvas : Behaviour {
-        public RenderMode renderMode;
-        public int sortingOrder;
-        public Camera worldCamera;
-    }
+    public sealed class Canvas : Behaviour { }
 
     /// <summary>Alpha and input flags for a group of UI elements.</summary>
     public sealed class CanvasGroup : Behaviour {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+        public bool interactable = true, blocksRaycasts = true;
     }
-
-    public sealed class Sprite : Object { }
 }

@@ -14,16 +14,9 @@ namespace UnityEngine {
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
 
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => go.tag == t;
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
+        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     /// <summary>A component that can be enabled; its OnEnable/OnDisable follow enabled and the object's activity.</summary>
@@ -39,17 +32,10 @@ namespace UnityEngine {
 
     /// <summary>A script: lifecycle methods by name, Invoke, coroutines, SendMessage.</summary>
     public class MonoBehaviour : Behaviour {
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) => Debug.Log(message);
 
         public void Invoke(string methodName, float time) =>
             Engine.timers.Add(new Engine.Timer { due = Time.time + time, owner = this, method = methodName });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            Engine.timers.Add(new Engine.Timer { due = Time.time + time, owner = this, method = methodName, repeat = Mathf.Max(repeatRate, 1e-4f) });
-        public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == (Object)this && t.method != null);
-        public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.owner == (Object)this && t.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.timers.Exists(t => t.owner == (Object)this && t.method == methodName);
 
         /// <summary>Runs the routine to its first yield now, then on the frame loop.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) {
@@ -62,17 +48,7 @@ namespace UnityEngine {
             c.Step();
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) {
-            var m = Engine.Methods(GetType(), methodName);
-            foreach (var mi in m)
-                if (mi.GetParameters().Length == 0 && typeof(IEnumerator).IsAssignableFrom(mi.ReturnType))
-                    return StartCoroutine((IEnumerator)mi.Invoke(this, null));
-            return null;
-        }
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (var c in Engine.routines) if (c.owner == this && c.root == routine) c.Stop();
-        }
         public void StopAllCoroutines() {
             foreach (var c in Engine.routines) if (ReferenceEquals(c.owner, this)) c.Stop();
         }
@@ -83,13 +59,12 @@ namespace UnityEngine {
     /// <summary>A running coroutine: a stack of nested enumerators and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
         float wakeAt;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal void Stop() { done = true; stack.Clear(); }
 
@@ -119,38 +94,5 @@ namespace UnityEngine {
     public sealed class WaitForSeconds : YieldInstruction {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    /// <summary>Yield that waits while keepWaiting is true (run as a nested routine).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction {
-        public float waitTime;
-        float until = -1;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting {
-            get {
-                if (until < 0) until = Time.unscaledTime + waitTime;
-                if (Time.unscaledTime + 1e-5f < until) return true;
-                until = -1;
-                return false;
-            }
-        }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction {
-        readonly Func<bool> f;
-        public WaitUntil(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => !f();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction {
-        readonly Func<bool> f;
-        public WaitWhile(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => f();
     }
 }

@@ -24,27 +24,22 @@ namespace UnityEngine {
                 foreach (var line in File.ReadAllLines(path)) {
                     var p = line.Split('\t');
                     if (p.Length < 3) continue;
-                    values[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture)
-                        : p[1] == "f" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
+                    values[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : (object)float.Parse(p[2], CultureInfo.InvariantCulture);
                 }
             }
         }
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) { values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { values[key] = value; Save(); }
-        public static void SetString(string key, string value) { values[key] = value; Save(); }
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
 
         public static void Save() {
             if (path == null) return;
             var lines = new List<string>();
             foreach (var kv in values) {
-                string kind = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+                string kind = kv.Value is int ? "i" : "f";
                 lines.Add(kv.Key + "\t" + kind + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
             }
             File.WriteAllLines(path, lines);
@@ -55,10 +50,8 @@ namespace UnityEngine {
 
     /// <summary>A text file from Resources.</summary>
     public class TextAsset : Object {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 
@@ -87,8 +80,6 @@ namespace UnityEngine {
             }
             return null;
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>Public fields only, handed on to System.Text.Json.</summary>

@@ -196,7 +196,7 @@ namespace UnityEngine {
             if (c is Behaviour b) {
                 if (b.live) { b.live = false; if (b is MonoBehaviour) Call(b, "OnDisable"); }
                 if (b.awoken && b is MonoBehaviour) Call(b, "OnDestroy");
-                if (b is MonoBehaviour m) { m.StopAllCoroutines(); m.CancelInvoke(); }
+                if (b is MonoBehaviour m) m.StopAllCoroutines();
             }
             c.destroyed = true;
         }
@@ -204,7 +204,7 @@ namespace UnityEngine {
         // ---- timers ----
 
         internal sealed class Timer {
-            public float due, repeat = -1;
+            public float due;
             public Object owner;
             public string method;
             public Action action;
@@ -220,8 +220,8 @@ namespace UnityEngine {
                 Timer next = null;
                 foreach (var t in timers) if (t.due <= Time.time + 1e-5f && (next == null || t.due < next.due)) next = t;
                 if (next == null) return;
-                if (next.repeat > 0) next.due += next.repeat; else timers.Remove(next);
-                if (next.owner is not null && next.owner.destroyed) { timers.Remove(next); continue; }
+                timers.Remove(next);
+                if (next.owner is not null && next.owner.destroyed) continue;
                 if (next.action != null) {
                     try { next.action(); } catch (Exception e) { LogException(e); }
                 } else if (!Call(next.owner, next.method))
@@ -251,7 +251,6 @@ namespace UnityEngine {
                 doomed.Clear();
                 Sweep();
                 activeScene = name;
-                Time.levelStart = Time.time;
                 building = true;
                 try { build(); } catch (Exception e) { LogException(e); } finally { building = false; }
                 foreach (var b in behaviours.ToArray()) Refresh(b);

@@ -16,9 +16,7 @@ namespace UnityEngine {
 
     public struct Touch {
         public int fingerId;
-        public Vector2 position, deltaPosition, rawPosition;
-        public float deltaTime;
-        public int tapCount;
+        public Vector2 position, deltaPosition;
         public TouchPhase phase;
     }
 
@@ -32,21 +30,15 @@ namespace UnityEngine {
 
         public static Vector3 mousePosition { get; private set; }
         public static Vector2 mouseScrollDelta => scroll;
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
         public static int touchCount => touchNow.Length;
         public static Touch[] touches => (Touch[])touchNow.Clone();
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static Touch GetTouch(int index) => touchNow[index];
 
         // ---- stand-in members for the host ----
@@ -62,7 +54,7 @@ namespace UnityEngine {
         public static void SetAxis(string name, float value) => axes[name] = value;
         /// <summary>One touch for the next frame.</summary>
         public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 deltaPosition) =>
-            touchNext = new[] { new Touch { phase = phase, position = position, rawPosition = position, deltaPosition = deltaPosition, tapCount = 1, deltaTime = Time.unscaledDeltaTime } };
+            touchNext = new[] { new Touch { phase = phase, position = position, deltaPosition = deltaPosition } };
 
         internal static void BeginFrame() {
             down.Clear(); up.Clear();

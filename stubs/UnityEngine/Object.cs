@@ -23,7 +23,6 @@ namespace UnityEngine {
         public override bool Equals(object o) => o is Object u ? this == u : (o == null && destroyed);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
-        public int GetInstanceID() => base.GetHashCode();
 
         /// <summary>Destroys at the end of the frame (or after t seconds).</summary>
         public static void Destroy(Object obj, float t = 0f) {
@@ -35,14 +34,6 @@ namespace UnityEngine {
         public static void DontDestroyOnLoad(Object target) {
             var go = target is Component c ? c.gameObject : target as GameObject;
             if (go != null) go.transform.root.gameObject.kept = true;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object {
-            foreach (var go in Engine.all)
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components)
-                        if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
-            return null;
         }
 
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, default, default);
@@ -118,6 +109,4 @@ namespace UnityEngine {
             }
         }
     }
-
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 }

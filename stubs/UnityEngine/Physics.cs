@@ -3,20 +3,19 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    /// <summary>Marks an object as a body: pairs with one collide. Velocity and forces are kept as state only.</summary>
+    /// <summary>Marks an object as a body: pairs with one collide. No dynamics; the flags are kept as state only.</summary>
     public sealed class Rigidbody : Component {
         public bool isKinematic, useGravity = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
-        public Vector3 velocity, angularVelocity;
     }
 
     /// <summary>A collider with world bounds.</summary>
     public abstract class Collider : Component {
         bool on = true;
-        public bool isTrigger;
         public bool enabled { get => on; set => on = value; }
         public abstract Bounds bounds { get; }
-        public Rigidbody attachedRigidbody => go.GetComponentInParent<Rigidbody>();
+        internal Rigidbody attachedRigidbody {
+            get { for (var t = transform; t != null; t = t.parent) { var r = t.gameObject.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
+        }
     }
 
     /// <summary>A box in local space (center, size); its bounds enclose the box as placed by the transform.</summary>
@@ -31,31 +30,19 @@ namespace UnityEngine {
         public Collision(Collider other) { collider = other; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity => Vector3.zero;
     }
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
+    /// <summary>Layer names: Unity's built-in ones and the project's.</summary>
     public struct LayerMask {
-        public int value;
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Towers", "Enemy", "Player" };
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => System.Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
-        public static int GetMask(params string[] layerNames) {
-            int m = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     /// <summary>After each fixed step: OnCollisionEnter to both objects of each pair of colliders that begin
@@ -109,9 +96,6 @@ namespace UnityEngine {
             }
             return any;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity) =>
-            Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
 
         /// <summary>Distance along the ray to where it enters the box (rays starting inside miss, as in Unity).</summary>
         static bool Slab(Ray r, Bounds b, out float dist) {

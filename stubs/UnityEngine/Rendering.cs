@@ -8,36 +8,27 @@ namespace UnityEngine {
     public sealed class Texture2D : Texture {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
-    public sealed class Shader : Object {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
 
-    /// <summary>Surface settings; a renderer's material is its own copy.</summary>
+    /// <summary>Surface settings: a color.</summary>
     public sealed class Material : Object {
         public Color color = Color.white;
-        public Shader shader;
-        public Texture mainTexture;
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { name = source.name; color = source.color; shader = source.shader; mainTexture = source.mainTexture; }
-        public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; }
-        public Color GetColor(string propertyName) => color;
+        internal Material() { }
     }
 
-    /// <summary>Bounds of a unit cube as placed by the transform; material instanced on first use.</summary>
+    /// <summary>Bounds of a unit cube as placed by the transform; a material of its own, made on first use.</summary>
     public class Renderer : Component {
         bool on = true;
-        public Material sharedMaterial;
-        [System.NonSerialized] Material own;
+        Material own; // a clone shares it until its first use, then copies it
+        [System.NonSerialized] bool mine;
         public bool enabled { get => on; set => on = value; }
-        public bool isVisible => on && go.activeInHierarchy;
         public Material material {
             get {
-                if (own == null) own = new Material(sharedMaterial ?? new Material((Shader)null)) { name = (sharedMaterial?.name ?? "Default") + " (Instance)" };
+                if (!mine) own = new Material { name = name + " (Instance)", color = own?.color ?? Color.white };
+                mine = true;
                 return own;
             }
-            set { own = value; sharedMaterial = value; }
+            set { own = value; mine = true; }
         }
-        public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
         public Bounds bounds => Box(transform, Vector3.zero, Vector3.one);
 
         internal static Bounds Box(Transform t, Vector3 center, Vector3 size) {
@@ -54,28 +45,19 @@ namespace UnityEngine {
     }
     public sealed class MeshRenderer : Renderer { }
     public sealed class TrailRenderer : Renderer {
-        public float time = 5f;
-        public bool emitting = true;
         public void Clear() { }
     }
 
     public sealed class Light : Behaviour {
-        public Color color = Color.white;
-        public float intensity = 1f, range = 10f;
+        public float intensity = 1f;
     }
     public sealed class LensFlare : Behaviour {
-        public float brightness = 1f, fadeSpeed = 3f;
-        public Color color = Color.white;
+        public float brightness = 1f;
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     /// <summary>Field of view and the rays it casts through the screen.</summary>
     public sealed class Camera : Behaviour {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
-        public bool orthographic;
-        public Color backgroundColor;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public float fieldOfView = 60f;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main {
@@ -85,19 +67,11 @@ namespace UnityEngine {
             }
         }
 
-        public float aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
-
         /// <summary>A ray from the camera's position through the screen point (pixels, origin bottom left).</summary>
         public Ray ScreenPointToRay(Vector3 pos) {
-            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), aspect = (float)Screen.width / Screen.height;
             float x = (2f * pos.x / Screen.width - 1f) * tan * aspect, y = (2f * pos.y / Screen.height - 1f) * tan;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f).normalized);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 p) {
-            var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            if (l.z == 0) return new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-            return new Vector3((l.x / (l.z * tan * aspect) + 1f) * 0.5f * Screen.width, (l.y / (l.z * tan) + 1f) * 0.5f * Screen.height, l.z);
         }
     }
 
@@ -107,13 +81,11 @@ namespace UnityEngine {
     public static class Screen {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static float dpi => 326f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
         internal static void Clear() {
             width = 1080; height = 1920; orientation = ScreenOrientation.Portrait;

@@ -4,17 +4,13 @@ namespace UnityEngine {
     public static class Time {
         static float frameTime, frameDelta, scale = 1f;
         internal static bool inFixed;
-        internal static float levelStart;
 
         public static float time => inFixed ? fixedTime : frameTime;
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => frameTime - levelStart;
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => frameDelta;
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set => scale = Mathf.Max(0f, value); }
 
@@ -27,7 +23,7 @@ namespace UnityEngine {
         }
 
         internal static void Clear() {
-            frameTime = frameDelta = 0; scale = 1; levelStart = 0; inFixed = false;
+            frameTime = frameDelta = 0; scale = 1; inFixed = false;
             unscaledTime = unscaledDeltaTime = fixedTime = 0; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }

@@ -1,13 +1,12 @@
 // Stand-in for UnityEngine (Unity engine): Transform and RectTransform. Not Unity: the least that
 // lets the scripts run.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public enum Space { World, Self }
 
     /// <summary>Position, rotation and scale, local to the parent; world values derived through the parents.</summary>
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal readonly List<Transform> children = new List<Transform>();
         [System.NonSerialized] Transform parentT;
         Vector3 localPos;
@@ -30,9 +29,7 @@ namespace UnityEngine {
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) {
             var v = localPos + localRot * Vector3.Scale(localScl, p);
@@ -44,8 +41,6 @@ namespace UnityEngine {
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
             position += relativeTo == Space.Self ? rotation * translation : translation;
@@ -57,17 +52,7 @@ namespace UnityEngine {
             if (relativeTo == Space.Self) localRot = localRot * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
-            if (relativeTo == Space.Self) localRot = localRot * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
 
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) {
-            var d = worldPosition - position;
-            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
-        }
 
         // ---- hierarchy ----
 
@@ -75,27 +60,6 @@ namespace UnityEngine {
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetSiblingIndex(int index) {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
-        }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-
-        /// <summary>Child by name, or a path of names separated by '/'.</summary>
-        public Transform Find(string n) {
-            var t = this;
-            foreach (var part in n.Split('/')) {
-                Transform hit = null;
-                foreach (var c in t.children) if (c.name == part) { hit = c; break; }
-                if (hit == null) return null;
-                t = hit;
-            }
-            return t;
-        }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays) {
@@ -119,16 +83,21 @@ namespace UnityEngine {
             parentT?.children.Remove(this);
             parentT = null;
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+        /// <summary>Takes the place of another transform (AddComponent&lt;RectTransform&gt; replaces the Transform).</summary>
+        internal void TakeOver(Transform old) {
+            localPos = old.localPos; localRot = old.localRot; localScl = old.localScl;
+            parentT = old.parentT;
+            if (parentT != null) parentT.children[parentT.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (var c in children) c.parentT = this;
+            old.children.Clear();
+            old.parentT = null;
+            old.destroyed = true;
+        }
     }
 
-    /// <summary>A UI element's transform: anchored position and size kept as state.</summary>
+    /// <summary>A UI element's transform: the anchored position is the local x, y.</summary>
     public sealed class RectTransform : Transform {
         public Vector2 anchoredPosition { get => (Vector2)localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }
