@@ -193,7 +193,7 @@ namespace DG.Tweening {
                     t.Advance(dt);
                 } catch (Exception e) {
                     t.killed = true;
-                    Engine.Log("[DOTween] tween stopped by an error: " + e.Message);
+                    Engine.Log("[DOTween] tween stopped by an error: " + e);
                 }
             }
             active.RemoveAll(t => t.killed || t.complete || t.nested);
