@@ -23,15 +23,17 @@ namespace UnityEngine {
     }
 
     /// <summary>Plays clips as state: isPlaying from Play until Stop/Pause or the clip's end (unless it loops;
-    /// a clip of length 0 never ends).</summary>
+    /// a clip of length 0 never ends). With playOnAwake, it plays its clip whenever it becomes enabled.</summary>
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
-        public bool mute, loop;
+        public bool mute, loop, playOnAwake = true;
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float startedAt;
 
         public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - startedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
+
+        internal override void Enabled() { if (playOnAwake && clip != null) Play(); }
 
         bool CanPlay() {
             if (isActiveAndEnabled) return true;

@@ -1,7 +1,11 @@
 // Stand-in for UnityEngine (Unity engine): Canvas and CanvasGroup. Not Unity: nothing is drawn; these keep
 // their state.
 namespace UnityEngine {
-    public sealed class Canvas : Behaviour { }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public sealed class Canvas : Behaviour {
+        public RenderMode renderMode;
+    }
 
     /// <summary>Alpha and input flags for a group of UI elements.</summary>
     public sealed class CanvasGroup : Behaviour {

@@ -28,6 +28,9 @@ namespace UnityEngine {
             set { if (enabledFlag == value) return; enabledFlag = value; Engine.Refresh(this); }
         }
         public bool isActiveAndEnabled => live;
+
+        /// <summary>Stand-in hook for engine components: called when the behaviour becomes enabled and active.</summary>
+        internal virtual void Enabled() { }
     }
 
     /// <summary>A script: lifecycle methods by name, Invoke, coroutines, SendMessage.</summary>

@@ -32,9 +32,13 @@ namespace UnityEngine {
 
         public static void Log(string line) { Console.Out.WriteLine(line); Console.Out.Flush(); }
 
+        /// <summary>Logs a script's exception as Unity does, and the loop goes on.</summary>
         internal static void LogException(Exception e) {
             if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
-            Log("[Exception] " + e);
+            var lines = new List<string> { "[Exception] " + e.GetType().FullName + ": " + e.Message };
+            foreach (var l in (e.StackTrace ?? "").Split('\n'))
+                if (!l.Contains("System.Reflection") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.Engine.")) lines.Add(l.TrimEnd());
+            Log(string.Join("\n", lines));
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -144,7 +148,7 @@ namespace UnityEngine {
             }
             bool active = go.activeInHierarchy;
             bool want = active && b.enabled && b.awoken;
-            if (want && !b.live) { b.live = true; if (b is MonoBehaviour) Call(b, "OnEnable"); }
+            if (want && !b.live) { b.live = true; if (b is MonoBehaviour) Call(b, "OnEnable"); else b.Enabled(); }
             else if (!want && b.live) { b.live = false; if (b is MonoBehaviour) Call(b, "OnDisable"); }
             if (!active && b is MonoBehaviour m) m.StopAllCoroutines();
         }
@@ -248,7 +252,6 @@ namespace UnityEngine {
                         go.transform.DetachFromParent();
                         DestroyTree(go);
                     }
-                doomed.Clear();
                 Sweep();
                 activeScene = name;
                 building = true;

@@ -9,18 +9,22 @@ namespace UnityEngine {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
+    public sealed class Shader : Object { }
+
     /// <summary>Surface settings: a color.</summary>
     public sealed class Material : Object {
         public Color color = Color.white;
+        public Material(Shader shader) { }
         internal Material() { }
     }
 
-    /// <summary>Bounds of a unit cube as placed by the transform; a material of its own, made on first use.</summary>
+    /// <summary>Bounds of a unit cube as placed by the transform; material: a copy of the shared one, made on first use.</summary>
     public class Renderer : Component {
         bool on = true;
-        Material own; // a clone shares it until its first use, then copies it
+        Material own; // the shared material until `material` makes this renderer's own copy (clones share it too)
         [System.NonSerialized] bool mine;
         public bool enabled { get => on; set => on = value; }
+        public Material sharedMaterial { get => own; set { own = value; mine = false; } }
         public Material material {
             get {
                 if (!mine) own = new Material { name = name + " (Instance)", color = own?.color ?? Color.white };
