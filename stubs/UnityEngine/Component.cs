@@ -85,6 +85,7 @@ namespace UnityEngine {
                 var top = stack.Peek();
                 bool more;
                 try { more = top.MoveNext(); } catch (Exception e) { Engine.LogException(e); done = true; return; }
+                if (done) return; // stopped from inside
                 if (!more) { stack.Pop(); continue; }
                 wait = top.Current;
                 if (wait is IEnumerator nested) { stack.Push(nested); continue; }
