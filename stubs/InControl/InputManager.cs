@@ -73,11 +73,13 @@ namespace InControl {
     public static class InputManager {
         public static InputDevice ActiveDevice { get; private set; } = new InputDevice();
 
+#pragma warning disable CA2255 // hooked when the stand-ins load, before any frame
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Hook() {
             Engine.EarlyUpdate += Update;
             Engine.Resetting += Reset;
         }
+#pragma warning restore CA2255
 
         static void Update() {
             TouchManager.ReadTouches();
