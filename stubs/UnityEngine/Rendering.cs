@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine): Renderer, MeshRenderer, TrailRenderer, Material, Texture,
+// Stand-in for UnityEngine (Unity engine): Renderer, MeshRenderer, TrailRenderer, Material, Shader, Texture,
 // Light, LensFlare, Camera, Screen. Not Unity: nothing is drawn; these keep their state.
 namespace UnityEngine {
     public class Texture : Object {
