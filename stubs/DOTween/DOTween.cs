@@ -152,6 +152,8 @@ namespace DG.Tweening {
                 if (killed) return;
                 if (t < it.at && !end) continue;
                 if (it.tween != null) {
+                    // Safe mode: a nested tween whose target is gone stops the whole sequence.
+                    if (it.tween.TargetGone) { Kill(); return; }
                     if (it.tween.killed || it.tween.complete) continue;
                     float local = t - it.at;
                     it.tween.Seek(end ? Math.Max(local, it.tween.FullDuration) : local);
