@@ -47,6 +47,7 @@ public static partial class Scenes {
     static AudioSource Sound(string name, Transform parent, string clip) {
         AudioSource s = Node(name, parent).AddComponent<AudioSource>();
         s.clip = AudioClip.Create(clip, 1, 1, 44100, false);
+        s.playOnAwake = false;
         return s;
     }
 
@@ -162,7 +163,8 @@ public class MenuShow : MonoBehaviour {
     void Update() {
         if (shown) return;
         shown = true;
-        if (FaderManager.Instance != null) FaderManager.Instance.FadeIn();
+        FaderManager fader = FaderManager.Instance;
+        if (fader != null && fader.faderImage.color.a > 0) fader.FadeIn();
         if (MenuAudioPlayer.Instance != null) MenuAudioPlayer.Instance.playMenuMusic();
         nav.canUse = true;
         gui.canUse = true;
