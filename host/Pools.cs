@@ -113,7 +113,7 @@ public static partial class Scenes {
 
     static GameObject Particles(string name, float duration) {
         GameObject go = new GameObject(name);
-        go.AddComponent<ParticleSystem>();
+        go.AddComponent<ParticleSystem>().duration = duration;
         go.AddComponent<ParticleSystemAutoDestroy>();
         return Done(go);
     }
