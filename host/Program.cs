@@ -22,11 +22,13 @@ public static class Program {
         Scenes.RegisterAll();
         string first = args.Length > 0 ? args[0] : "Splash";
         SceneManager.LoadScene("Splash");
-        if (first != "Splash" && first != "MainMenu") {
-            // As a developer opens a scene in the editor: the game starts as usual, GameManager kept.
-            for (int i = 0; i < 60 * 30 && SceneManager.GetActiveScene().name != "MainMenu"; i++) Engine.Frame();
+        if (first != "Splash") {
+            // As a developer opens a scene in the editor: the game starts as usual, GameManager kept,
+            // and the named scene opens once the main menu is up.
+            while (SceneManager.GetActiveScene().name != "MainMenu" && Time.unscaledTime < 30) Engine.Frame();
+            Engine.Frame();
             if (first == "GameplayScene") GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[0]);
-            else SceneManager.LoadScene(first);
+            else if (first != "MainMenu") SceneManager.LoadScene(first);
         }
         string line;
         while ((line = Console.ReadLine()) != null) {
