@@ -10,8 +10,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: builds the first scene, then runs the commands read from standard input, one a line,
-/// in frames of 1/60 s, and quits at the end of input. See README for the commands.
+/// The start: builds the first scene, then runs the commands read from standard input, one a line
+/// (blank lines and lines starting with # skipped), in frames of 1/60 s, and quits at the end of input:
+/// wait S, key/hold/release K (KeyCode), pad/padhold/padrelease C (InputControlType),
+/// touch began [X Y] / moved DX DY / ended, mouse down|up BUTTON X Y, scroll Y,
+/// click OBJECT [METHOD [ARG]], level N, pref KEY INT, screen.
 /// </summary>
 public static class Program {
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -16,7 +15,7 @@ public static partial class Scenes {
         Engine.RegisterScene("LevelEditor", BuildLevelEditor);
     }
 
-    /// <summary>A new object under parent (local position pos), with the components of the given types.</summary>
+    /// <summary>A new object under parent, at local position pos.</summary>
     public static GameObject Node(string name, Transform parent = null, Vector3 pos = default) {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent, false);
