@@ -155,13 +155,13 @@ public static partial class Scenes {
         return Done(row);
     }
 
-    /// <summary>A row of the level's broadcast list, with its name and its buttons.</summary>
+    /// <summary>A row of the broadcast list: the name, which adds the broadcast to the level
+    /// (`click LevelEditor addLevelBroadcast Disable Guns`).</summary>
     static LevelBroadcastListItem BroadcastRow(Transform parent) {
         GameObject row = UI("LevelBroadcastListItem", parent);
         LevelBroadcastListItem item = row.AddComponent<LevelBroadcastListItem>();
         item.broadcastNameText = Label("BroadcastName", row.transform, "");
-        UIButton("EditButton", row.transform, "Edit");
-        UIButton("DeleteButton", row.transform, "Delete");
+        item.broadcastNameText.gameObject.AddComponent<Button>();
         return item;
     }
 }
