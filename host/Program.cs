@@ -39,12 +39,15 @@ public static class Program {
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Engine.Log("> " + line);
             try {
-                if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries))) Engine.Log("[Host] unknown command: " + line);
+                if (!Command(line)) Engine.Log("[Host] unknown command: " + line);
             } catch (Exception e) {
                 Engine.Log("[Host] " + line + ": " + e.GetType().Name + ": " + e.Message);
             }
         }
     }
+
+    /// <summary>Runs one command line, as the tests drive the game too; false when it is not one.</summary>
+    public static bool Command(string line) => Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 
     /// <summary>Runs one command; false when it is not one.</summary>
     static bool Run(string[] a) {

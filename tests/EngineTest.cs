@@ -1,16 +1,21 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Base of the tests that run the game: the engine's state is static, so every test starts from an
-/// empty engine with the host's scenes registered, in the repository's root where the data lies.
+/// empty engine with the host's scenes registered, in the repository's root where the data lies, and
+/// drives the game with the host's commands. What the game prints is kept in Output.
 /// </summary>
 [Collection("Engine")]
 public abstract class EngineTest : IDisposable {
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter output = new StringWriter();
+
     protected EngineTest() {
         string dir = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "Game.slnx"))) {
@@ -19,9 +24,37 @@ public abstract class EngineTest : IDisposable {
         Directory.SetCurrentDirectory(dir);
         Engine.Reset();
         Scenes.RegisterAll();
+        Console.SetOut(output);
     }
 
     public void Dispose() {
         Engine.Reset();
+        Console.SetOut(console);
+    }
+
+    /// <summary>All that the game and the stand-ins printed so far.</summary>
+    protected string Output => output.ToString();
+
+    /// <summary>Runs host commands, as `dotnet run --project host` reads them.</summary>
+    protected static void Do(params string[] commands) {
+        foreach (string command in commands) {
+            Assert.True(Program.Command(command), command);
+        }
+    }
+
+    /// <summary>Starts the game at the splash and waits for the main menu.</summary>
+    protected static void Boot() {
+        SceneManager.LoadScene("Splash");
+        Do("wait 3.2");
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>The first live component of that type in the scene.</summary>
+    protected static T Find<T>() where T : Component {
+        foreach (GameObject go in Engine.Objects) {
+            T c = go.GetComponent<T>();
+            if (c != null) return c;
+        }
+        return null;
     }
 }
