@@ -132,7 +132,9 @@ public static partial class Scenes {
         Mesh(go);
         BulletBehaviour(go, speed, life);
         if (player) {
-            go.AddComponent<Rigidbody>();
+            Rigidbody rb = go.AddComponent<Rigidbody>();
+            rb.useGravity = false;
+            rb.isKinematic = true;
             go.AddComponent<PlayerBulletCollisionController>();
         }
         return Done(go);
@@ -150,7 +152,8 @@ public static partial class Scenes {
         Done(Holder(name, "Block", "DestructibleObstacle", "Towers", new Vector3(0, height, 0), new Vector3(10, 3.5f, 2)));
 
     /// <summary>A wall (tag Obstacle, Default layer so shots pass it) with a block in one lane two
-    /// levels below it; shooting the block twice disables the wall's collider.</summary>
+    /// levels below it; shooting the block twice disables the wall's collider (which nothing enables
+    /// again: a reused wall comes back with its block but open).</summary>
     static GameObject ShootableBlock(string name, float height) {
         GameObject go = Item(name, "Obstacle", null, new Vector3(0, 6.5f, 0), new Vector3(16, 13, 2));
         GameObject blocks = Node("Blocks", go.transform);
