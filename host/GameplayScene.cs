@@ -12,9 +12,12 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The gameplay scene: the craft, its camera rig, the generators and themes, the level manager with
-/// the bosses and cut scenes, the touch controls and the UI panels. Its buttons' events are the
-/// host's `click` command: `click PauseController ResumeGame`, `click RetryButton RestartLevel`,
-/// `click NextLevelButton NextLevel`, `click LeaderboardButton ShowLeaderBoards`, ...
+/// the bosses and cut scenes, the touch controls and the UI panels. Buttons (`click NAME` raises
+/// their onClick): RetryButton, FailedMenuButton (game over); NextLevelButton, CompleteRetryButton,
+/// CompleteMenuButton, LeaderboardButton (challenge complete); TutorialNextButton, TutorialMenuButton
+/// (tutorial complete); ResumeButton (pause menu); SkipDialogButton. Touch buttons (buttons option,
+/// screen pixels from the bottom left): UpButton (40,480), DownButton (40,120), RotateButton
+/// (760,840), BoostButton (760,480), ShootButton (760,120), each 280 square.
 /// </summary>
 public static partial class Scenes {
     /// <summary>The boss prefabs, built once (a scene load keeps prefabs).</summary>
