@@ -429,7 +429,7 @@ public static partial class Scenes {
             TriLevelBossModuleController module = go.AddComponent<TriLevelBossModuleController>();
             module.turretTransform = Mesh(Node("Turret", go.transform, new Vector3(0, 0, -3.5f))).transform;
             module.fireParticles = Node("FireParticles", module.turretTransform).AddComponent<ParticleSystem>();
-            module.chargeStates = Bars("ChargeBar", go.transform, 2);
+            module.chargeStates = Bars("ChargeBar" + (i + 1), go.transform, 2);
             module.hitMaterialObject = go;
             module.shieldHitColor = Color.cyan;
             module.healthHitColor = Color.red;
