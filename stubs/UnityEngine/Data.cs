@@ -96,12 +96,25 @@ namespace UnityEngine {
                         if (ti.Kind != JsonTypeInfoKind.Object) return;
                         for (int i = ti.Properties.Count - 1; i >= 0; i--) {
                             var m = ti.Properties[i].AttributeProvider as FieldInfo;
-                            if (m == null || m.IsDefined(typeof(NonSerializedAttribute))) ti.Properties.RemoveAt(i);
+                            if (m == null || m.IsDefined(typeof(NonSerializedAttribute))) { ti.Properties.RemoveAt(i); continue; }
+                            var get = ti.Properties[i].Get;
+                            var blank = Blank(m.FieldType);
+                            if (get != null && blank != null) ti.Properties[i].Get = o => get(o) ?? blank();
                         }
                     }
                 }
             }
         };
+
+        /// <summary>What Unity's serializer writes for a null field, having no null for these: "" for a
+        /// string, an empty array or list, a serializable class with its defaults.</summary>
+        static Func<object> Blank(Type t) {
+            if (t == typeof(string)) return () => "";
+            if (t.IsArray) return () => Array.CreateInstance(t.GetElementType(), 0);
+            if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+                && t.GetConstructor(Type.EmptyTypes) != null) return () => Activator.CreateInstance(t);
+            return null;
+        }
 
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) =>
