@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CreditsTests : EngineTest {
+    /// <summary>From the main menu's Credits button into the credits scene.</summary>
+    static void OpenCredits() {
+        Boot();
+        Do("click CreditsButton", "wait 0.5");
+        Assert.Equal("CreditsScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void CreditsPlayMusicAfterThreeSecondsBecomeUsableAndGoBack() {
+        OpenCredits();
+        CanvasGroup canvas = Find<CreditsSceneController>().creditsCanvas;
+        Do("wait 2.7");
+        Assert.DoesNotContain("Play CreditsTheme", Output);
+        Do("wait 0.4");
+        Assert.Contains("[AudioSource] Play CreditsTheme", Output);
+
+        Do("wait 9.7");
+        Assert.False(canvas.interactable || canvas.blocksRaycasts);
+        Do("wait 0.4");
+        Assert.True(canvas.interactable && canvas.blocksRaycasts);
+        Assert.Equal(1, canvas.alpha);
+
+        Do("click BackButton", "wait 0.5");
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void CreditsLinkIsLoggedThenOpened() {
+        OpenCredits();
+        Do("click CreditsSceneController openLink https://example.com/credits");
+        int logged = Output.IndexOf("open_link_event link=https://example.com/credits");
+        int opened = Output.IndexOf("[Application] OpenURL https://example.com/credits");
+        Assert.InRange(logged, 0, opened);
+    }
+
+    [Fact]
+    public void EscapeLeavesTheCreditsForTheMainMenu() {
+        OpenCredits();
+        Do("key Escape", "wait 0.5");
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+}
