@@ -11,7 +11,9 @@ namespace UnityEngine.UI {
     public sealed class Image : Graphic {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Type type;
-        public float fillAmount = 1f;
+        float fill = 1f;
+        /// <summary>Kept within 0..1, as Unity's Image keeps it.</summary>
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
     public sealed class Text : Graphic {
