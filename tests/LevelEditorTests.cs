@@ -1,0 +1,218 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The level editor, opened after boot as the host's `-- LevelEditor` start does; it saves into
+/// a copy of Assets/ in a temporary directory, so the repository's levels are never written.</summary>
+public class LevelEditorTests : EngineTest, IDisposable {
+    readonly string dir = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid().ToString("N"));
+
+    public LevelEditorTests() {
+        CopyDir("Assets", Path.Combine(dir, "Assets"));
+        Directory.SetCurrentDirectory(dir);
+    }
+
+    void IDisposable.Dispose() {
+        Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    static void CopyDir(string from, string to) {
+        Directory.CreateDirectory(to);
+        foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+        foreach (string d in Directory.GetDirectories(from)) CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
+    }
+
+    static LevelCreator Editor() {
+        Boot();
+        SceneManager.LoadScene("LevelEditor");
+        Do("wait 0.05");
+        return LevelCreator.Instance;
+    }
+
+    /// <summary>A new obstacles section, open in the editor with that item selected.</summary>
+    static LevelCreator ObstacleSection(string item) {
+        LevelCreator ed = Editor();
+        Do("click LevelEditor addLevelSection obstacles", "click LevelEditor editSection 0",
+           "click LevelEditor SelectLevelItemToAdd " + item);
+        return ed;
+    }
+
+    /// <summary>Moves the camera along the track by dz (a finger dragged left), then right-clicks to place.</summary>
+    static void PlaceAfter(float dz) => Do("touch moved " + (-dz * 10).ToString(CultureInfo.InvariantCulture) + " 0", "mouse down 1 540 960", "mouse up 1 540 960");
+
+    static float[] Zs(LevelCreator ed) => ed.level.levelSections[ed.currentIndex].obstacles.Select(o => o.obstaclePosition.z).ToArray();
+    static float[] Gaps(LevelCreator ed) => ed.level.levelSections[ed.currentIndex].obstacles.Select(o => o.distanceToNextObstacle).ToArray();
+    static T[] Items<T>(GameObject list) => Enumerable.Range(0, list.transform.childCount).Select(i => list.transform.GetChild(i).GetComponent<T>()).ToArray();
+    static string[] Rows(GameObject list) => Items<LevelSectionListItem>(list).Select(r => r.sectionNameText.text).ToArray();
+
+    [Fact]
+    public void LevelLoadsFromTheListAndSectionsAreAddedEditedAndDeleted() {
+        LevelCreator ed = Editor();
+        Do("click LevelEditor showLevelListPanel True");
+        Assert.Equal("Tutorial", Items<LevelListItem>(ed.levelList)[0].levelNameText.text);
+        Do("click LevelListItem(Clone) loadLevel");
+        Assert.True(ed.levelSectionsPanel.activeSelf && !ed.levelListPanel.activeSelf);
+        Assert.Equal("Tutorial", ed.levelNameFromInput.text);
+        Assert.Equal(new[] { "1 tutorial", "2 obstacles" }, Rows(ed.levelSectionList).Take(2));
+
+        Do("click LevelEditor showSectionsPanel True", "click LevelEditor addLevelSection interval");
+        Assert.False(ed.sectionsPanel.activeSelf);
+        Assert.Equal("9 interval", Rows(ed.levelSectionList).Last());
+        Do("click LevelEditor editSection 1");
+        Assert.True(ed.obstaclesPanel.activeSelf && ed.gameManager.activeSelf);
+        Do("click LevelEditor deleteSection 0");
+        Assert.False(ed.obstaclesPanel.activeSelf || ed.gameManager.activeSelf);
+        Assert.Equal(new[] { "1 obstacles", "2 tutorial" }, Rows(ed.levelSectionList).Take(2));
+        Assert.Equal("8 interval", Rows(ed.levelSectionList).Last());
+    }
+
+    [Fact]
+    public void ObstacleIsPlacedAtTheCursorDraggedMovedWithThoseAfterItAndDeleted() {
+        LevelCreator ed = ObstacleSection("GreenGem");
+        PlaceAfter(0);
+        PlaceAfter(10);
+        PlaceAfter(10);
+        Assert.Equal(new[] { 0f, 10, 20 }, Zs(ed));
+        Assert.Equal(2.5f, ed.level.levelSections[0].obstacles[1].obstacleHeight);
+
+        // The camera looks from 40 to the side at height 6.5, screen right is +z; from z 20 the lower-lane
+        // gem at z 10 is at 114 790. Grabbed, dragged 3 on and let go with LeftShift: the last moves along.
+        Do("mouse down 0 114 790", "touch moved 30 0", "hold LeftShift", "mouse up 0 114 790", "release LeftShift");
+        Assert.Equal(new[] { 0f, 13, 23 }, Zs(ed));
+        Assert.Equal(new[] { 13f, 10, 0 }, Gaps(ed));
+
+        // Grabbed again (now at 241 790) and let go with D held: deleted.
+        Do("mouse down 0 241 790", "hold D", "mouse up 0 241 790", "release D");
+        Assert.Equal(new[] { 0f, 23 }, Zs(ed));
+        Assert.Equal(23f, Gaps(ed)[0]);
+    }
+
+    [Fact]
+    public void DialogsBossTutorialAndNameAreSetAndTheSavedJsonLoadsBackTheSame() {
+        LevelCreator ed = Editor();
+        Do("click LevelEditor LoadLevel Level1", "click LevelEditor editSection 0", "click LevelEditor addDialogItem 1");
+        Items<DialogListItem>(ed.dialogList)[0].dialogText.text = "Hold on.";   // typed into the first row
+        Do("click DialogListItem(Clone) updateDialogText");
+        Do("click LevelEditor editSection 2", "click TargetBossListItem updateBossName");
+        Assert.Equal("TargetBoss", ed.bossFightText.GetComponent<Text>().text);
+        Do("click LevelEditor addLevelSection tutorial", "click LevelEditor editSection 3", "click SwipeTutorialListItem updateTutorialName");
+        Assert.Equal("SwipeTutorial", ed.tutorialText.GetComponent<Text>().text);
+        ed.levelNameFromInput.text = "MyLevel";
+        Do("click LevelNameInputField updateLevelName", "click LevelEditor addLevelBroadcast Disable Guns", "click LevelEditor saveLevel");
+
+        string saved = JsonUtility.ToJson(ed.level);
+        Assert.Equal(saved, File.ReadAllText("Assets/Resources/Levels/MyLevel.json"));
+        Do("click LevelEditor LoadLevel MyLevel");
+        Assert.Equal(saved, JsonUtility.ToJson(ed.level));
+        Level l = ed.level;
+        Assert.Equal(new[] { "Hold on.", "Engines hot. Heading into the canyon.", "" }, l.levelSections[0].dialogs.Select(d => d.dialogText));
+        Assert.Equal(1, l.levelSections[0].dialogs[2].dialogBox);
+        Assert.Equal(("TargetBoss", "SwipeTutorial", "Normal"), (l.levelSections[2].boss.bossName, l.levelSections[3].tutorial, l.levelSections[3].camera));
+        Assert.Equal(("MyLevel", "Disable Guns"), (l.name, l.initialMessageBroadcasts.Single()));
+    }
+
+    // Rules the editor rests on.
+
+    [Theory]
+    [InlineData("GreenGem", "1 1 1", 10.5f, 10.5f)]   // steps up the lanes and stops at the top one
+    [InlineData("GreenGem", "1 -1 -1", 2.5f, 2.5f)]   // and down, stopping at the lower one
+    [InlineData("BlockMidVertical", "1", 0f, 0f)]     // walls stand on the track
+    [InlineData("MoveableGrinder", "1 1", 10.5f, 0f)] // its base on the track, the grinder at the cursor
+    public void ScrollMovesTheCursorThroughTheLaneHeights(string item, string scrolls, float cursorY, float previewY) {
+        ObstacleSection(item);
+        foreach (string s in scrolls.Split(' ')) Do("scroll " + s);
+        Transform cursor = GameObject.Find("EditorCursor").transform;
+        Assert.Equal(cursorY, cursor.position.y);
+        Assert.Equal(previewY, cursor.GetChild(0).position.y);
+        if (item == "MoveableGrinder") Assert.Equal(cursorY, cursor.GetChild(0).GetChild(0).position.y);
+    }
+
+    [Fact]
+    public void ObstaclesKeepTrackOrderAndGapsAndEachSpawnedItemItsIndex() {
+        LevelCreator ed = ObstacleSection("Tower");
+        PlaceAfter(20.4f);   // the cursor rounds the camera's z to a whole unit
+        PlaceAfter(-20);
+        PlaceAfter(10);
+        Assert.Equal(new[] { 0f, 10, 20 }, Zs(ed));
+        Assert.Equal(new[] { 10f, 10, 0 }, Gaps(ed));
+        // The first (at 85 785 from z 10.4) dragged 25.4 on snaps to 25 and becomes the last, keeping its old gap.
+        Do("mouse down 0 85 785", "touch moved 254 0", "mouse up 0 85 785");
+        Assert.Equal(new[] { 10f, 20, 25 }, Zs(ed));
+        Assert.Equal(new[] { 10f, 5, 10 }, Gaps(ed));
+        var spawned = Engine.Objects.Where(o => o.activeInHierarchy && o.transform.parent?.name != "EditorCursor")
+            .Select(o => o.GetComponent<EditorObstacleController>()).Where(c => c != null).ToArray();
+        Assert.Equal(3, spawned.Length);
+        Assert.All(spawned, c => Assert.Equal(Zs(ed)[c.obstacleIndex], c.transform.position.z));
+    }
+
+    [Theory]
+    [InlineData("540 790")]    // the preview under the cursor
+    [InlineData("540 1500")]   // the sky
+    public void AClickOnNoPlacedObstacleGrabsNothingAndTheFingerMovesTheCamera(string point) {
+        LevelCreator ed = ObstacleSection("GreenGem");
+        PlaceAfter(0);
+        Do("touch moved -100 0", "mouse down 0 " + point, "touch moved -50 0", "mouse up 0 " + point);
+        Assert.Equal(15, GameObject.Find("EditorCameraRig").transform.position.z);
+        Assert.Equal(new[] { 0f }, Zs(ed));
+    }
+
+    [Fact]
+    public void DeletingASectionShiftsTheRowsAfterIt() {
+        LevelCreator ed = Editor();
+        Do("click LevelEditor LoadLevel Level1", "click LevelSectionListItem(Clone) deleteSection");
+        Assert.Equal(new[] { 0, 1 }, Items<LevelSectionListItem>(ed.levelSectionList).Select(r => r.sectionIndex));
+        Do("click LevelSectionListItem(Clone) editSection");
+        Assert.True(ed.obstaclesPanel.activeSelf);
+        Assert.Equal("obstacles", ed.level.levelSections[ed.currentIndex].sectionType);
+    }
+
+    [Theory]
+    [InlineData("obstacles", "ObstaclesPanel")]
+    [InlineData("bossFight", "BossFightPanel")]
+    [InlineData("tutorial", "TutorialPanel")]
+    [InlineData("interval", null)]
+    public void EditingASectionOpensOnlyThePanelOfItsType(string type, string panel) {
+        LevelCreator ed = Editor();
+        Do("touch moved -100 0", "click LevelEditor addLevelSection " + type, "click LevelEditor editSection 0");
+        GameObject[] panels = { ed.obstaclesPanel, ed.dialogPanel, ed.bossFightPanel, ed.tutorialPanel, ed.levelListPanel, ed.sectionsPanel };
+        Assert.Equal(panel == null ? new string[0] : new[] { panel }, panels.Where(p => p.activeSelf).Select(p => p.name));
+        // Only an obstacles section shows the track, from its start; only a boss section gets a Boss.
+        Assert.Equal(type == "obstacles", ed.gameManager.activeSelf);
+        Assert.Equal(type == "obstacles" ? 0 : 10, GameObject.Find("EditorCameraRig").transform.position.z);
+        Assert.Equal(type == "bossFight", ed.level.levelSections[0].boss != null);
+    }
+
+    /// <summary>A section made by addLevelSection has no dialog list (a LevelSection made in code has null
+    /// lists in Unity too): this fails while updateDialogList (src/LevelCreator.cs:323) reads its Count.</summary>
+    [Fact]
+    public void ANewDialogSectionOpensWithAnEmptyDialogList() {
+        LevelCreator ed = Editor();
+        Do("click LevelEditor addLevelSection dialog", "click LevelEditor editSection 0");
+        Assert.True(ed.dialogPanel.activeSelf);
+        Assert.DoesNotContain("NullReferenceException", Output);
+        Do("click LevelEditor addDialogItem 0");
+        Assert.Single(Items<DialogListItem>(ed.dialogList));
+    }
+
+    [Fact]
+    public void SaveFillsInMusicThemeAndCameraAndCountsTheGemsOfAllSections() {
+        LevelCreator ed = ObstacleSection("GreenGem");
+        PlaceAfter(0);
+        PlaceAfter(10);
+        Do("click LevelEditor addLevelSection obstacles", "click LevelEditor editSection 1", "click LevelEditor SelectLevelItemToAdd Tower");
+        PlaceAfter(0);
+        Do("click LevelEditor SelectLevelItemToAdd GreenGem");
+        PlaceAfter(10);
+        ed.levelNameFromInput.text = "Fresh";
+        Do("click LevelNameInputField updateLevelName", "click LevelEditor saveLevel");
+        Level saved = LevelParser.LoadLevel(File.ReadAllText("Assets/Resources/Levels/Fresh.json"));
+        Assert.Equal(("ReBirth", "RetroWave", 3), (saved.startingMusic, saved.startingTheme, saved.totalNumberOfFragments));
+        Assert.All(saved.levelSections, s => Assert.Equal("Normal", s.camera));
+    }
+}
