@@ -93,7 +93,7 @@ public static partial class Scenes {
         background.DestructionDistance = 100;
         ThemeController themes = On<ThemeController>("ThemeController");
         themes.skySystemController = On<TimeOfDayController>("SkySystem");
-        themes.themes = new[] { GTheme("Canyon", "CanyonRock", 5, 25), GTheme("Ocean", "OceanRock", 0, 35) };
+        themes.themes = new[] { GTheme("RetroWave", "CanyonRock", 5, 25), GTheme("Ocean", "OceanRock", 0, 35) };
         GameObject particles = Node("BackGroundParticles");
         particles.AddComponent<BackGroundParticlesController>().backgroundParticles = Ambient("DustParticles", particles.transform);
         Ambient("StreakParticles", particles.transform);

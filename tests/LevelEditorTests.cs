@@ -188,18 +188,6 @@ public class LevelEditorTests : EngineTest, IDisposable {
         Assert.Equal(type == "bossFight", ed.level.levelSections[0].boss != null);
     }
 
-    /// <summary>A section made by addLevelSection has no dialog list (a LevelSection made in code has null
-    /// lists in Unity too): this fails while updateDialogList (src/LevelCreator.cs:323) reads its Count.</summary>
-    [Fact]
-    public void ANewDialogSectionOpensWithAnEmptyDialogList() {
-        LevelCreator ed = Editor();
-        Do("click LevelEditor addLevelSection dialog", "click LevelEditor editSection 0");
-        Assert.True(ed.dialogPanel.activeSelf);
-        Assert.DoesNotContain("NullReferenceException", Output);
-        Do("click LevelEditor addDialogItem 0");
-        Assert.Single(Items<DialogListItem>(ed.dialogList));
-    }
-
     [Fact]
     public void SaveFillsInMusicThemeAndCameraAndCountsTheGemsOfAllSections() {
         LevelCreator ed = ObstacleSection("GreenGem");

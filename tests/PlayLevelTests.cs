@@ -35,7 +35,7 @@ public class PlayLevelTests : EngineTest {
     public void ALevelWithACutSceneStartsAfterItsIntro() {
         Boot();
         Do("level 1", "wait 1.2");
-        Assert.Equal("CanyonSky", Find<TimeOfDayController>().skyProfile.name);
+        Assert.Equal("RetroWaveSky", Find<TimeOfDayController>().skyProfile.name);
         Assert.Equal("CanyonRock", BackgroundGenerator.Instance.objectToGenerateName);
         Assert.Equal(5f, PlayerController.Instance.speed);
         Assert.DoesNotContain("Play CanyonTheme", Output);
