@@ -60,7 +60,7 @@ public static partial class Scenes {
 
         AddPool("EnvironmentPool",
             Scenery("Ground", new Vector3(30, 0.2f, 40), false),
-            Scenery("CanyonRock", new Vector3(12, 10, 20), false),
+            Rock(Scenery("CanyonRock", new Vector3(12, 10, 20), false)),
             Scenery("OceanRock", new Vector3(10, 6, 20), true));
     }
 
@@ -226,6 +226,12 @@ public static partial class Scenes {
     }
 
     /// <summary>Floor tiles and theme rocks: their length is the renderer's (unit cube scaled).</summary>
+    /// <summary>A canyon rock lies at a random angle, each one its own.</summary>
+    static GameObject Rock(GameObject go) {
+        go.AddComponent<Rotator>().randomStartRotation = true;
+        return go;
+    }
+
     static GameObject Scenery(string name, Vector3 scale, bool floating) {
         GameObject go = Mesh(new GameObject(name));
         go.transform.localScale = scale;

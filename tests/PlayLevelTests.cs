@@ -37,6 +37,8 @@ public class PlayLevelTests : EngineTest {
         Do("level 1", "wait 1.2");
         Assert.Equal("RetroWaveSky", Find<TimeOfDayController>().skyProfile.name);
         Assert.Equal("CanyonRock", BackgroundGenerator.Instance.objectToGenerateName);
+        // Canyon rocks lie at a random angle once they start (Rotator.randomStartRotation).
+        Assert.Contains(BackgroundGenerator.Instance.generatedObjects, rock => rock.transform.eulerAngles != Vector3.zero);
         Assert.Equal(5f, PlayerController.Instance.speed);
         Assert.DoesNotContain("Play CanyonTheme", Output);
         Assert.Null(GameObject.Find("GamePlayUI"));
