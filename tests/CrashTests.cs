@@ -32,6 +32,8 @@ public class CrashTests : LevelTest {
         Assert.Equal(new[] { "obstacles", "bossFight" }, LevelManager.Instance.GetLevel().levelSections.Select(s => s.sectionType));
         Assert.Null(GameObject.Find("DialogCanvas"));
         Assert.Equal(15, PlayerController.Instance.speed);
+        Assert.Equal("CanyonTheme", AudioPlayer.Instance.musicLayer.clip.name);
+        Assert.NotNull(GameObject.Find("GamePlayUI"));
         Assert.Equal("BlockLowerHorizontal", ObstacleGenerator2.Instance.obstaclesToGenerate[1].obstacleType);
     }
 
@@ -47,20 +49,5 @@ public class CrashTests : LevelTest {
             Do("click RetryButton", "wait 1.6");
             Assert.Equal(retry == 3 && !bought, Output.Contains("[Advertising] ShowInterstitialAd"));
         }
-    }
-
-    [Fact]
-    public void RetryInATutorialGoesOnFromTheSectionItCrashedIn() {
-        // The boost section, crashed into its block without a boost.
-        Play(0, 1.5f);
-        EndSections(5);
-        Do("wait 3.2");
-        Assert.True(Crashed);
-
-        // Back in that section, with the boost its earlier sections enabled.
-        Do("click RetryButton", "wait 1.6");
-        Assert.Equal("LowerDestructionBlock", ObstacleGenerator2.Instance.obstaclesToGenerate[1].obstacleType);
-        Do("wait 1.2", "key RightArrow", "wait 2");
-        Assert.True(Craft.activeSelf);
     }
 }

@@ -49,15 +49,4 @@ public class PlayLevelTests : EngineTest {
         Assert.NotNull(GameObject.Find("DialogCanvas"));
         Assert.Empty(Spawned);
     }
-
-    [Fact]
-    public void RetryingACutSceneLevelSkipsTheIntro() {
-        Boot();
-        Do("level 1", "wait 1.2");
-        GameManager.Instance.restartLevel();
-        Do("wait 0.5");
-        Assert.Equal(15f, PlayerController.Instance.speed);
-        Assert.Equal("CanyonTheme", AudioPlayer.Instance.musicLayer.clip.name);
-        Assert.NotNull(GameObject.Find("GamePlayUI"));
-    }
 }
