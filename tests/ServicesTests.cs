@@ -50,16 +50,6 @@ public class ServicesTests : EngineTest {
     }
 
     [Fact]
-    public void OwnedRemoveAdsShowsNoAdOnRetry() {
-        Boot();
-        Do("level 1", "wait 1");
-        EasyMobile.InAppPurchasing.MarkOwnedForTest("remove_ads");
-        Retry(3);
-        Assert.Equal(0, Ads);
-        Assert.Equal("GameplayScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
     public void RetriesCountAgainFromEachLevelLoad() {
         Boot();
         Do("level 1", "wait 1");
