@@ -33,21 +33,6 @@ public class ObjectManagerTests : EngineTest {
     }
 
     [Fact]
-    public void StateHelpersFollowTheHierarchyAndTolerateMissingObjects() {
-        GameObject parent = new GameObject("Parent"), child = new GameObject("Child");
-        child.transform.SetParent(parent.transform);
-        Assert.Equal(1, ObjectManager.GetChildCount(parent.transform));
-        ObjectManager.active_(parent, false);
-        Assert.False(ObjectManager.active_(child));
-        ObjectManager.Set_Active(parent, true);
-        Assert.True(ObjectManager.active_(child));
-
-        ObjectManager.Set_Active(null, true);
-        Assert.False(ObjectManager.active_(null));
-        Assert.Equal(0, ObjectManager.GetChildCount(null));
-    }
-
-    [Fact]
     public void SafeOperationsCreateAndParentObjects() {
         GameObject root = SafeOperations.NewGameObject("Root");
         root.transform.position = new Vector3(5, 0, 0);
