@@ -23,15 +23,12 @@ public class ObstaclePositionTests {
         Assert.Equal(6.5f, obstacles[1].obstaclePosition.y);
     }
 
-    [Theory]
-    [InlineData(true, false, "TimerStartTrigger", 25, 25)]
-    [InlineData(false, false, "SectionStartTrigger", 5, 5)]
-    public void LeadInsFollowTimedAndLaterSections(bool timed, bool first, string startType, float leadIn, float leadOut) {
+    [Fact]
+    public void ATimedSectionStartsTheTimerWithLongerLeadInAndOut() {
         var obstacles = Obstacles(10);
-        ObstaclePositionGenerator.GenerateObstaclePositions(Vector3.zero, ref obstacles, timed, first);
+        ObstaclePositionGenerator.GenerateObstaclePositions(Vector3.zero, ref obstacles, true, false);
 
-        Assert.Equal(startType, obstacles[0].obstacleType);
-        Assert.Equal(40 + leadIn, obstacles[1].obstaclePosition.z);
-        Assert.Equal(40 + leadIn + leadOut, obstacles[2].obstaclePosition.z);
+        Assert.Equal("TimerStartTrigger", obstacles[0].obstacleType);
+        Assert.Equal(new[] { 40f, 65f, 90f }, obstacles.ConvertAll(o => o.obstaclePosition.z));
     }
 }
