@@ -6,9 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Each boss in the real level that holds it, started at the boss's section.</summary>
-public class BossTests : SectionTest {
-    static PlayerController Craft => PlayerController.Instance;
-
+public class BossTests : LevelTest {
     static GameObject[] Live(string prefix) => Engine.Objects.Where(o => o.activeInHierarchy && o.name.StartsWith(prefix)).ToArray();
 
     int Shots => Regex.Matches(Output, "PlayOneShot DisruptorGun").Count;
@@ -32,7 +30,7 @@ public class BossTests : SectionTest {
         Assert.True(Craft.gameObject.activeSelf);
         Assert.Equal(bossSection + 1, Section);
         Do("wait 3.1");
-        Assert.True(Shown("ChallengeCompleteScreen"));
+        Assert.NotNull(GameObject.Find("ChallengeCompleteScreen"));
     }
 
     /// <summary>Canyon Run's section 2: after its 5.5 s entry the block boss fires gap walls, which

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class DialogTests : SectionTest {
+public class DialogTests : LevelTest {
     const string First = "You are clear for take off.", Second = "Engines hot. Heading into the canyon.";
 
     static string Dialog => GameObject.Find("DialogText")?.GetComponent<Text>().text;
@@ -58,7 +58,7 @@ public class DialogTests : SectionTest {
             Do("pref SKIPSTORYOPTION 1");
             StartAt(file, 0);
             Do("wait 3");
-            Assert.Equal(kept, Shown("DialogCanvas"));
+            Assert.Equal(kept, GameObject.Find("DialogCanvas") != null);
             Assert.Equal(kept, LevelManager.Instance.GetLevel().levelSections.Exists(s => s.sectionType == "dialog"));
         } finally {
             File.Delete(levels + "ZzTutorialWithDialog.json");

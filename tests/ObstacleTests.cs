@@ -41,7 +41,7 @@ public class ObstacleTests : LevelTest {
         Do("pad DPadUp", "pad Action4", "wait 2.5");
 
         Assert.Equal(2, passed);
-        Assert.True(Craft.activeSelf);
+        Assert.True(Craft.gameObject.activeSelf);
         Assert.Equal(1f, LevelSessionController.Instance.getNumberOfFragments());
         Assert.Equal("1", Shown("FragmentsCollectedText"));
         Assert.Contains("[AudioSource] PlayOneShot GreenGemCollection", Output);
@@ -96,7 +96,7 @@ public class ObstacleTests : LevelTest {
         Assert.False(block.activeSelf);
         Assert.False(wall.GetComponent<Collider>().enabled);
         Do("wait 2");
-        Assert.True(Craft.activeSelf);
+        Assert.True(Craft.gameObject.activeSelf);
         Assert.Contains("tutorial_complete", Output);
     }
 }

@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : SectionTest {
+public class TutorialTests : LevelTest {
     const string SwipeUp = "touch began;touch moved 0 300;touch ended", Tap = "touch began;touch ended",
         SwipeLeft = "touch began;touch moved -300 0;touch ended";
 
@@ -43,8 +43,9 @@ public class TutorialTests : SectionTest {
         Do("wait 6", "click RetryButton", "wait 2");
         Assert.Equal(1, GameManager.Instance.retries);
         Assert.Equal(5, Section);
-        Assert.True(Shown("RotateButton") && Shown("BoostButton"));
-        Assert.False(Shown("ShootButton"));
+        Assert.NotNull(GameObject.Find("RotateButton"));
+        Assert.NotNull(GameObject.Find("BoostButton"));
+        Assert.Null(GameObject.Find("ShootButton"));
         Assert.Equal("LowerDestructionBlock", ObstacleGenerator2.Instance.obstaclesToGenerate[1].obstacleType);
     }
 }
