@@ -7,8 +7,6 @@ using Xunit;
 
 /// <summary>Each boss in the real level that holds it, started at the boss's section.</summary>
 public class BossTests : LevelTest {
-    static GameObject[] Live(string prefix) => Engine.Objects.Where(o => o.activeInHierarchy && o.name.StartsWith(prefix)).ToArray();
-
     int Shots => Regex.Matches(Output, "PlayOneShot DisruptorGun").Count;
 
     /// <summary>Holds the guns and flies each frame toward the lane and roll that aim names, until

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -48,6 +49,9 @@ public abstract class EngineTest : IDisposable {
         Do("wait 3.2");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
     }
+
+    /// <summary>The active objects whose names start with prefix.</summary>
+    protected static GameObject[] Live(string prefix) => Engine.Objects.Where(o => o.activeInHierarchy && o.name.StartsWith(prefix)).ToArray();
 
     /// <summary>The first live component of that type in the scene.</summary>
     protected static T Find<T>() where T : Component {

@@ -38,7 +38,7 @@ public class FlyTests : EngineTest {
 
         Do("touch began", "wait 0.35");
         Assert.True(Shooting);
-        Assert.Contains(Engine.Objects, o => o.name.StartsWith("PlayerBullet") && o.activeSelf);
+        Assert.NotEmpty(Live("PlayerBullet"));
         Do("touch ended");
         Assert.False(Shooting);
         Assert.Equal(-90f, craft.rotation); // letting go of a long press is no tap

@@ -87,7 +87,7 @@ public class ObstacleTests : LevelTest {
 
         // One shot: it stops at the block (a shot lives 1 s), which holds.
         Do("padhold Action1", "wait 0.1", "padrelease Action1", "wait 0.4");
-        Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("PlayerBullet") && o.activeSelf);
+        Assert.Empty(Live("PlayerBullet"));
         Assert.True(block.activeSelf);
         Assert.True(wall.GetComponent<Collider>().enabled);
 

@@ -4,16 +4,13 @@ using UnityEngine;
 using Xunit;
 
 public class SceneEffectsTests : LevelTest {
-    static GameObject Live(string name) => Engine.Objects.FirstOrDefault(o => o.name == name + "(Clone)" && o.activeSelf);
-
     [Fact]
     public void AParticleEffectGoesBackToItsPoolWhenDone() {
         // Level3's low lane crashes at the middle gap, bursting the craft's effect (1.5 s).
         Play(3);
         Do("wait 4.3");
         Assert.True(Crashed);
-        GameObject effect = Live("PlaneDestructionParticles");
-        Assert.NotNull(effect);
+        GameObject effect = Live("PlaneDestructionParticles").Single();
         Do("wait 1");
         Assert.True(effect.activeSelf);
         Do("wait 0.8");
@@ -41,14 +38,14 @@ public class SceneEffectsTests : LevelTest {
         // One shot during Level1's intro, with nothing ahead: it flies 80 a second for 1 s.
         Play(1, 1.5f);
         Do("padhold Action1", "wait 0.1", "padrelease Action1");
-        GameObject bullet = Live("PlayerBullet");
+        GameObject bullet = Live("PlayerBullet").Single();
         float z = bullet.transform.position.z;
         Do("wait 0.8");
         Assert.True(bullet.activeSelf);
         Assert.InRange(bullet.transform.position.z - z, 60, 68);
         Do("wait 0.3");
         Assert.False(bullet.activeSelf);
-        Assert.NotNull(Live("BulletHitParticles"));
+        Assert.NotEmpty(Live("BulletHitParticles"));
     }
 
     [Fact]
@@ -61,6 +58,6 @@ public class SceneEffectsTests : LevelTest {
         // A boss keeps its distance ahead.
         EndSections(2);
         Do("wait 0.5");
-        Assert.Equal(craft.position.z + 50, Live("TriLevelBoss").transform.position.z, 3);
+        Assert.Equal(craft.position.z + 50, Live("TriLevelBoss(Clone)").Single().transform.position.z, 3);
     }
 }
