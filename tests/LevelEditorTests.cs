@@ -66,10 +66,12 @@ public class LevelEditorTests : EngineTest, IDisposable {
         Assert.Equal("9 interval", Rows(ed.levelSectionList).Last());
         Do("click LevelEditor editSection 1");
         Assert.True(ed.obstaclesPanel.activeSelf && ed.gameManager.activeSelf);
-        Do("click LevelEditor deleteSection 0");
+        Do("click LevelSectionListItem(Clone) deleteSection");   // the first row's button
         Assert.False(ed.obstaclesPanel.activeSelf || ed.gameManager.activeSelf);
         Assert.Equal(new[] { "1 obstacles", "2 tutorial" }, Rows(ed.levelSectionList).Take(2));
         Assert.Equal("8 interval", Rows(ed.levelSectionList).Last());
+        Do("click LevelSectionListItem(Clone) editSection");
+        Assert.Equal((0, true), (ed.currentIndex, ed.obstaclesPanel.activeSelf));
     }
 
     [Fact]
@@ -160,16 +162,6 @@ public class LevelEditorTests : EngineTest, IDisposable {
         Do("touch moved -100 0", "mouse down 0 " + point, "touch moved -50 0", "mouse up 0 " + point);
         Assert.Equal(15, GameObject.Find("EditorCameraRig").transform.position.z);
         Assert.Equal(new[] { 0f }, Zs(ed));
-    }
-
-    [Fact]
-    public void DeletingASectionShiftsTheRowsAfterIt() {
-        LevelCreator ed = Editor();
-        Do("click LevelEditor LoadLevel Level1", "click LevelSectionListItem(Clone) deleteSection");
-        Assert.Equal(new[] { 0, 1 }, Items<LevelSectionListItem>(ed.levelSectionList).Select(r => r.sectionIndex));
-        Do("click LevelSectionListItem(Clone) editSection");
-        Assert.True(ed.obstaclesPanel.activeSelf);
-        Assert.Equal("obstacles", ed.level.levelSections[ed.currentIndex].sectionType);
     }
 
     [Theory]
