@@ -53,7 +53,6 @@ namespace InControl {
         public InputControl DPadLeft => controls[InputControlType.DPadLeft];
         public InputControl DPadRight => controls[InputControlType.DPadRight];
         public InputControl Action1 => controls[InputControlType.Action1];
-        public InputControl Action2 => controls[InputControlType.Action2];
         public InputControl Action3 => controls[InputControlType.Action3];
         public InputControl Action4 => controls[InputControlType.Action4];
         public InputControl LeftBumper => controls[InputControlType.LeftBumper];

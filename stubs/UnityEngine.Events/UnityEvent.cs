@@ -14,7 +14,6 @@ namespace UnityEngine.Events {
         object IEventCopy.Copy() { var e = (UnityEvent)MemberwiseClone(); e.calls = new List<UnityAction>(calls); return e; }
         public void AddListener(UnityAction call) => calls.Add(call);
         public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.Events {
         object IEventCopy.Copy() { var e = (UnityEvent<T0>)MemberwiseClone(); e.calls = new List<UnityAction<T0>>(calls); return e; }
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
         public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine.UI {
     }
 
     public class Selectable : MonoBehaviour {
-        public bool interactable = true;
     }
 
     /// <summary>onClick is what a click does (the host raises it, or sends the method a button names).</summary>

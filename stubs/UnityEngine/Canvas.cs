@@ -4,7 +4,6 @@ namespace UnityEngine {
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour {
-        public RenderMode renderMode;
     }
 
     /// <summary>Alpha and input flags for a group of UI elements.</summary>

@@ -51,7 +51,6 @@ namespace UnityEngine {
             c.Step();
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopAllCoroutines() {
             foreach (var c in Engine.routines) if (ReferenceEquals(c.owner, this)) c.Stop();
         }

@@ -33,7 +33,6 @@ namespace UnityEngine {
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static void SetInt(string key, int value) { values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { values[key] = value; Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
 
         public static void Save() {
             if (path == null) return;

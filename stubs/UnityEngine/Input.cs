@@ -31,7 +31,6 @@ namespace UnityEngine {
         public static Vector3 mousePosition { get; private set; }
         public static Vector2 mouseScrollDelta => scroll;
         public static int touchCount => touchNow.Length;
-        public static Touch[] touches => (Touch[])touchNow.Clone();
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
@@ -51,7 +50,6 @@ namespace UnityEngine {
         public static void SetMousePosition(Vector3 position) => mousePosition = position;
         /// <summary>Scroll for the next frame only.</summary>
         public static void SetScroll(float y) => scrollNext = new Vector2(0, y);
-        public static void SetAxis(string name, float value) => axes[name] = value;
         /// <summary>One touch for the next frame.</summary>
         public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 deltaPosition) =>
             touchNext = new[] { new Touch { phase = phase, position = position, deltaPosition = deltaPosition } };

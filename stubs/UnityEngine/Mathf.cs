@@ -4,12 +4,9 @@ using System;
 namespace UnityEngine {
     /// <summary>Float math helpers with Unity's names and behaviour.</summary>
     public static class Mathf {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Abs(float f) => MathF.Abs(f);
         public static int Abs(int v) => Math.Abs(v);
@@ -21,28 +18,12 @@ namespace UnityEngine {
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
         public static float Sin(float f) => MathF.Sin(f);
-        public static float Cos(float f) => MathF.Cos(f);
         public static float Tan(float f) => MathF.Tan(f);
-        public static float Asin(float f) => MathF.Asin(f);
-        public static float Acos(float f) => MathF.Acos(f);
-        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static float Sqrt(float f) => MathF.Sqrt(f);
-        public static float Pow(float f, float p) => MathF.Pow(f, p);
-        /// <summary>1 for zero and positive, -1 for negative.</summary>
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
         // Unity rounds halves to even, as Math.Round does.
         public static float Round(float f) => MathF.Round(f);
         public static int RoundToInt(float f) => (int)MathF.Round(f);
-        public static float Floor(float f) => MathF.Floor(f);
-        public static int FloorToInt(float f) => (int)MathF.Floor(f);
-        public static float Ceil(float f) => MathF.Ceiling(f);
-        public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
-        public static bool Approximately(float a, float b) =>
-            MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-        public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
         /// <summary>Lerp the short way round 360 degrees.</summary>
         public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
         /// <summary>Shortest difference from current to target, in -180..180.</summary>
@@ -50,17 +31,7 @@ namespace UnityEngine {
             float d = Repeat(target - current, 360f);
             return d > 180f ? d - 360f : d;
         }
-        public static float MoveTowards(float current, float target, float maxDelta) =>
-            MathF.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        public static float MoveTowardsAngle(float current, float target, float maxDelta) {
-            float d = DeltaAngle(current, target);
-            return -maxDelta < d && d < maxDelta ? target : MoveTowards(current, current + d, maxDelta);
-        }
         public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-        public static float PingPong(float t, float length) {
-            t = Repeat(t, length * 2f);
-            return length - MathF.Abs(t - length);
-        }
 
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) =>
             SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);

@@ -122,10 +122,6 @@ namespace UnityEngine {
             float wa = MathF.Sin((1f - t) * th) / s, wb = MathF.Sin(t * th) / s;
             return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
         }
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : SlerpUnclamped(from, to, MathF.Min(1f, maxDegreesDelta / angle));
-        }
 
         /// <summary>Angle in degrees between two rotations.</summary>
         public static float Angle(Quaternion a, Quaternion b) {

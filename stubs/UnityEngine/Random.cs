@@ -4,9 +4,6 @@ namespace UnityEngine {
     public static class Random {
         static System.Random rng = new System.Random();
 
-        /// <summary>Restarts the sequence from a seed (same seed, same numbers).</summary>
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         /// <summary>0..1, both ends included.</summary>
         public static float value => (float)(rng.Next(int.MaxValue) / (double)(int.MaxValue - 1));
 

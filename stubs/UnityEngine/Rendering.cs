@@ -24,7 +24,6 @@ namespace UnityEngine {
         Material own; // the shared material until `material` makes this renderer's own copy (clones share it too)
         [System.NonSerialized] bool mine;
         public bool enabled { get => on; set => on = value; }
-        public Material sharedMaterial { get => own; set { own = value; mine = false; } }
         public Material material {
             get {
                 if (!mine) own = new Material { name = name + " (Instance)", color = own?.color ?? Color.white };
@@ -53,7 +52,6 @@ namespace UnityEngine {
     }
 
     public sealed class Light : Behaviour {
-        public float intensity = 1f;
     }
     public sealed class LensFlare : Behaviour {
         public float brightness = 1f;
@@ -90,7 +88,6 @@ namespace UnityEngine {
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
         internal static void Clear() {
             width = 1080; height = 1920; orientation = ScreenOrientation.Portrait;
             autorotateToPortrait = autorotateToPortraitUpsideDown = autorotateToLandscapeLeft = autorotateToLandscapeRight = true;

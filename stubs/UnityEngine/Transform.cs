@@ -29,8 +29,6 @@ namespace UnityEngine {
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         public Vector3 TransformPoint(Vector3 p) {
             var v = localPos + localRot * Vector3.Scale(localScl, p);
             return parentT == null ? v : parentT.TransformPoint(v);
