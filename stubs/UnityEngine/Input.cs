@@ -20,11 +20,10 @@ namespace UnityEngine {
         public TouchPhase phase;
     }
 
-    /// <summary>Keys, mouse, axes and touches as the host set them; a press is down for one frame.</summary>
+    /// <summary>Keys, mouse and touches as the host set them; a press is down for one frame. No axes are set.</summary>
     public static class Input {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly List<(KeyCode key, bool press)> queued = new List<(KeyCode, bool)>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Vector2 scrollNext, scroll;
         static Touch[] touchNext, touchNow = new Touch[0];
 
@@ -37,7 +36,7 @@ namespace UnityEngine {
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f;
         public static Touch GetTouch(int index) => touchNow[index];
 
         // ---- stand-in members for the host ----
@@ -71,7 +70,7 @@ namespace UnityEngine {
         }
 
         internal static void Clear() {
-            held.Clear(); down.Clear(); up.Clear(); queued.Clear(); axes.Clear();
+            held.Clear(); down.Clear(); up.Clear(); queued.Clear();
             scroll = scrollNext = Vector2.zero; touchNext = null; touchNow = new Touch[0]; mousePosition = Vector3.zero;
         }
     }

@@ -79,17 +79,17 @@ namespace UnityEngine {
 
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
-    /// <summary>A 1080 x 1920 portrait screen unless SetResolution says otherwise; orientation flags kept.</summary>
+    /// <summary>A 1080 x 1920 portrait screen; orientation flags kept.</summary>
     public static class Screen {
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
+        public static int width => 1080;
+        public static int height => 1920;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
         internal static void Clear() {
-            width = 1080; height = 1920; orientation = ScreenOrientation.Portrait;
+            orientation = ScreenOrientation.Portrait;
             autorotateToPortrait = autorotateToPortraitUpsideDown = autorotateToLandscapeLeft = autorotateToLandscapeRight = true;
         }
     }
