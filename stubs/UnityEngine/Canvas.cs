@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine (Unity engine): Canvas and CanvasGroup. Not Unity: nothing is drawn; these keep
 // their state.
 namespace UnityEngine {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public sealed class Canvas : Behaviour {
     }
 

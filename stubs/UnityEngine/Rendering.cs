@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine (Unity engine): Renderer, MeshRenderer, TrailRenderer, Material, Shader, Texture,
-// Light, LensFlare, Camera, Screen. Not Unity: nothing is drawn; these keep their state.
+// Stand-in for UnityEngine (Unity engine): Renderer, MeshRenderer, TrailRenderer, Material, Texture,
+// LensFlare, Camera, Screen. Not Unity: nothing is drawn; these keep their state.
 namespace UnityEngine {
     public class Texture : Object {
         public int width { get; protected set; }
@@ -9,12 +9,9 @@ namespace UnityEngine {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public sealed class Shader : Object { }
-
     /// <summary>Surface settings: a color.</summary>
     public sealed class Material : Object {
         public Color color = Color.white;
-        public Material(Shader shader) { }
         internal Material() { }
     }
 
@@ -51,8 +48,6 @@ namespace UnityEngine {
         public void Clear() { }
     }
 
-    public sealed class Light : Behaviour {
-    }
     public sealed class LensFlare : Behaviour {
         public float brightness = 1f;
     }
