@@ -7,7 +7,6 @@ using UnityEngine.SocialPlatforms;
 namespace EasyMobile {
     /// <summary>Leaderboards: Init signs in a local player; each board keeps its best score.</summary>
     public static class GameServices {
-        const string LocalUserId = "local";
         static bool initialized;
         static readonly Dictionary<string, long> best = new Dictionary<string, long>();
         static GameServices() { Engine.Resetting += () => { initialized = false; best.Clear(); }; }
@@ -34,20 +33,13 @@ namespace EasyMobile {
         /// <summary>Calls back with the local player's best on that board, or null.</summary>
         public static void LoadLocalUserScore(string leaderboardName, Action<string, IScore> callback) {
             IScore score = null;
-            if (initialized && best.TryGetValue(leaderboardName, out long v)) score = new LocalScore(leaderboardName, v);
+            if (initialized && best.TryGetValue(leaderboardName, out long v)) score = new LocalScore { value = v };
             callback?.Invoke(leaderboardName, score);
         }
 
         /// <summary>A score of the local player.</summary>
         class LocalScore : IScore {
-            public LocalScore(string board, long v) { leaderboardID = board; value = v; date = DateTime.Now; }
-            public string leaderboardID { get; set; }
             public long value { get; set; }
-            public DateTime date { get; }
-            public string formattedValue => value.ToString();
-            public string userID => LocalUserId;
-            public int rank => 1;
-            public void ReportScore(Action<bool> callback) { GameServices.ReportScore(value, leaderboardID, callback); }
         }
     }
 }
