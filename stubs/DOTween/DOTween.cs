@@ -218,10 +218,7 @@ namespace DG.Tweening {
 
         /// <summary>Tweens a float through a getter and a setter.</summary>
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            new Tweener(null, duration, () => {
-                float a = getter();
-                return k => setter(k == 1f ? endValue : a + (endValue - a) * k);
-            });
+            ShortcutExtensions.Float(null, getter.Invoke, setter.Invoke, endValue, duration);
 
         /// <summary>Kills every running tween of this target; returns how many.</summary>
         public static int Kill(object targetOrId) => TweenManager.Kill(targetOrId);

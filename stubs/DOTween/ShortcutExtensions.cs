@@ -13,7 +13,7 @@ namespace DG.Tweening {
         static Vector3 L(Vector3 a, Vector3 b, float k) => new Vector3(L(a.x, b.x, k), L(a.y, b.y, k), L(a.z, b.z, k));
         static Color L(Color a, Color b, float k) => new Color(L(a.r, b.r, k), L(a.g, b.g, k), L(a.b, b.b, k), L(a.a, b.a, k));
 
-        static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration) =>
+        internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration) =>
             Make(target, duration, () => { float a = get(); return k => set(L(a, end, k)); });
 
         static Tweener Vec(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
