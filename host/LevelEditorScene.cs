@@ -4,9 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level editor scene. Its buttons' events are the host's `click` command, e.g.
-/// `click LevelEditor LoadLevel Level1`, `click LevelEditor editSection 1`,
-/// `click LevelEditor SelectLevelItemToAdd GreenGem`, then a right mouse click places the item.
+/// The level editor scene. Its buttons and fields are wired as the scene file wires them, e.g.
+/// `click LoadLevelButton`, `click LevelListItem(Clone):2`, `click EditButton:2`, `click Select_GreenGem`,
+/// then a right mouse click places the item; `set LevelNameInputField MyLevel`, `click SaveLevelButton`.
 /// </summary>
 public static partial class Scenes {
     /// <summary>The obstacle buttons of the editor's obstacles panel.</summary>
@@ -69,33 +69,35 @@ public static partial class Scenes {
         Transform sections = creator.levelSectionsPanel.transform;
         GameObject nameField = UI("LevelNameInputField", sections);
         creator.levelNameFromInput = nameField.AddComponent<InputField>();
-        nameField.AddComponent<LevelNameInputFieldItem>().inputFieldText = creator.levelNameFromInput;
-        UIButton("AddSectionButton", sections, "Add Section");
-        UIButton("LoadLevelButton", sections, "Load Level");
-        UIButton("SaveLevelButton", sections, "Save Level");
+        LevelNameInputFieldItem nameItem = nameField.AddComponent<LevelNameInputFieldItem>();
+        nameItem.inputFieldText = creator.levelNameFromInput;
+        creator.levelNameFromInput.onValueChanged.AddListener(nameItem.updateLevelName);
+        UIButton("AddSectionButton", sections, "Add Section").onClick.AddListener(() => creator.showSectionsPanel(true));
+        UIButton("LoadLevelButton", sections, "Load Level").onClick.AddListener(() => creator.showLevelListPanel(true));
+        UIButton("SaveLevelButton", sections, "Save Level").onClick.AddListener(creator.saveLevel);
         creator.levelSectionList = UI("LevelSectionList", sections);
         GameObject broadcasts = UI("LevelBroadcastList", sections);
         string[] names = { "Disable Movement", "Enable Movement", "Disable Rotation", "Enable Rotation",
             "Disable Boost", "Enable Boost", "Disable Guns", "Enable Guns" };
         for (int i = 0; i < names.Length; i++)
-            BroadcastRow(broadcasts.transform).setBroadcastNameText(names[i], i);
+            BroadcastRow(broadcasts.transform, creator, names[i]).setBroadcastNameText(names[i], i);
 
         // Section types to add.
         creator.sectionsPanel = UI("SectionsPanel", canvas.transform);
         foreach (string type in new[] { "obstacles", "dialog", "tutorial", "interval", "bossFight" })
-            UIButton("Add_" + type, creator.sectionsPanel.transform, type);
+            UIButton("Add_" + type, creator.sectionsPanel.transform, type).onClick.AddListener(() => creator.addLevelSection(type));
         creator.sectionsPanel.SetActive(false);
 
         creator.obstaclesPanel = UI("ObstaclesPanel", canvas.transform);
         foreach (string item in EditorObstacles)
-            UIButton("Select_" + item, creator.obstaclesPanel.transform, item);
+            UIButton("Select_" + item, creator.obstaclesPanel.transform, item).onClick.AddListener(() => creator.SelectLevelItemToAdd(item));
         creator.obstaclesPanel.SetActive(false);
 
         creator.dialogPanel = UI("DialogPanel", canvas.transform);
         creator.dialogList = UI("DialogList", creator.dialogPanel.transform);
         creator.dialogButtonPanel = UI("DialogButtonPanel", creator.dialogPanel.transform);
-        UIButton("AddDialogBox0", creator.dialogButtonPanel.transform, "Add Dialog (box 1)");
-        UIButton("AddDialogBox1", creator.dialogButtonPanel.transform, "Add Dialog (box 2)");
+        UIButton("AddDialogBox0", creator.dialogButtonPanel.transform, "Add Dialog (box 1)").onClick.AddListener(() => creator.addDialogItem(0));
+        UIButton("AddDialogBox1", creator.dialogButtonPanel.transform, "Add Dialog (box 2)").onClick.AddListener(() => creator.addDialogItem(1));
         creator.dialogPanel.SetActive(false);
 
         creator.bossFightPanel = UI("BossFightPanel", canvas.transform);
@@ -104,7 +106,9 @@ public static partial class Scenes {
             GameObject row = UI(boss + "ListItem", creator.bossFightPanel.transform);
             BossListItem item = row.AddComponent<BossListItem>();
             item.bossName = boss;
-            item.bossNameText = Label("BossName", row.transform, "").gameObject.AddComponent<Button>().GetComponent<Text>();
+            Button button = Label("BossName", row.transform, "").gameObject.AddComponent<Button>();
+            button.onClick.AddListener(item.updateBossName);
+            item.bossNameText = button.GetComponent<Text>();
         }
         creator.bossFightPanel.SetActive(false);
 
@@ -114,7 +118,9 @@ public static partial class Scenes {
             GameObject row = UI(tutorial + "ListItem", creator.tutorialPanel.transform);
             TutorialListItem item = row.AddComponent<TutorialListItem>();
             item.tutorialName = tutorial;
-            item.tutorialNameText = Label("TutorialName", row.transform, "").gameObject.AddComponent<Button>().GetComponent<Text>();
+            Button button = Label("TutorialName", row.transform, "").gameObject.AddComponent<Button>();
+            button.onClick.AddListener(item.updateTutorialName);
+            item.tutorialNameText = button.GetComponent<Text>();
         }
         creator.tutorialPanel.SetActive(false);
 
@@ -135,8 +141,8 @@ public static partial class Scenes {
         GameObject row = new GameObject("LevelSectionListItem");
         LevelSectionListItem item = row.AddComponent<LevelSectionListItem>();
         item.sectionNameText = Label("SectionName", row.transform, "");
-        UIButton("EditButton", row.transform, "Edit");
-        UIButton("DeleteButton", row.transform, "Delete");
+        UIButton("EditButton", row.transform, "Edit").onClick.AddListener(item.editSection);
+        UIButton("DeleteButton", row.transform, "Delete").onClick.AddListener(item.deleteSection);
         return Done(row);
     }
 
@@ -144,6 +150,7 @@ public static partial class Scenes {
         GameObject row = new GameObject("DialogListItem");
         DialogListItem item = row.AddComponent<DialogListItem>();
         item.dialogText = UI("DialogText", row.transform).AddComponent<InputField>();
+        item.dialogText.onValueChanged.AddListener(item.updateDialogText);
         return Done(row);
     }
 
@@ -151,17 +158,17 @@ public static partial class Scenes {
         GameObject row = new GameObject("LevelListItem");
         LevelListItem item = row.AddComponent<LevelListItem>();
         item.levelNameText = Label("LevelName", row.transform, "");
-        row.AddComponent<Button>();
+        row.AddComponent<Button>().onClick.AddListener(item.loadLevel);
         return Done(row);
     }
 
-    /// <summary>A row of the broadcast list: the name, which adds the broadcast to the level
-    /// (`click LevelEditor addLevelBroadcast Disable Guns`).</summary>
-    static LevelBroadcastListItem BroadcastRow(Transform parent) {
+    /// <summary>A row of the broadcast list: the name, a button that adds the broadcast to the level
+    /// (`click BroadcastName:7` adds "Disable Guns").</summary>
+    static LevelBroadcastListItem BroadcastRow(Transform parent, LevelCreator creator, string name) {
         GameObject row = UI("LevelBroadcastListItem", parent);
         LevelBroadcastListItem item = row.AddComponent<LevelBroadcastListItem>();
         item.broadcastNameText = Label("BroadcastName", row.transform, "");
-        item.broadcastNameText.gameObject.AddComponent<Button>();
+        item.broadcastNameText.gameObject.AddComponent<Button>().onClick.AddListener(() => creator.addLevelBroadcast(name));
         return item;
     }
 }

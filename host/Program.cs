@@ -14,7 +14,8 @@ using UnityEngine.UI;
 /// (blank lines and lines starting with # skipped), in frames of 1/60 s, and quits at the end of input:
 /// wait S, key/hold/release K (KeyCode), pad/padhold/padrelease C (InputControlType),
 /// touch began [X Y] / moved DX DY / ended, mouse down|up BUTTON X Y, scroll Y,
-/// click OBJECT [METHOD [ARG]], level N, pref KEY INT, screen.
+/// click OBJECT [METHOD [ARG]], set OBJECT VALUE, level N, pref KEY INT, screen; OBJECT:N is the N-th
+/// active object of that name.
 /// </summary>
 public static class Program {
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -69,6 +70,7 @@ public static class Program {
                 return true;
             case "scroll": Input.SetScroll(F(arg1)); Frames(1); return true;
             case "click": return Click(a);
+            case "set": return Set(a);
             case "level":
                 GameManager.Instance.loadLevel(GameManager.Instance.levels.levels[int.Parse(arg1, Inv)]);
                 Frames(1);
@@ -110,10 +112,11 @@ public static class Program {
     /// `click OBJECT METHOD [ARG]` sends the method, ARG converted to its parameter's type.</summary>
     static bool Click(string[] a) {
         if (a.Length < 2) return false;
-        GameObject go = GameObject.Find(a[1]);
+        GameObject go = Find(a[1]);
+        Button b = go?.GetComponent<Button>();
         if (go == null) Engine.Log("[Host] no active object " + a[1]);
+        else if (b != null && !Pressable(b)) Engine.Log("[Host] " + a[1] + " can't be pressed now");
         else if (a.Length == 2) {
-            Button b = go.GetComponent<Button>();
             if (b == null) Engine.Log("[Host] " + a[1] + " is no button");
             else b.onClick.Invoke();
         } else if (a.Length == 3) go.SendMessage(a[2]);
@@ -127,6 +130,42 @@ public static class Program {
             go.SendMessage(a[2], arg);
         }
         Frames(1);
+        return true;
+    }
+
+    /// <summary>`set OBJECT VALUE`: a slider's value or an input field's text (the rest of the line),
+    /// raising its change event as a drag or typing would.</summary>
+    static bool Set(string[] a) {
+        if (a.Length < 3) return false;
+        GameObject go = Find(a[1]);
+        Slider slider = go?.GetComponent<Slider>();
+        InputField field = go?.GetComponent<InputField>();
+        if (go == null) Engine.Log("[Host] no active object " + a[1]);
+        else if (slider != null) slider.value = F(a[2]);
+        else if (field != null) field.text = string.Join(" ", a, 2, a.Length - 2);
+        else Engine.Log("[Host] " + a[1] + " is no slider or input field");
+        Frames(1);
+        return true;
+    }
+
+    /// <summary>The active object of that name; NAME:N is the N-th of them in scene order.</summary>
+    static GameObject Find(string spec) {
+        int colon = spec.LastIndexOf(':');
+        if (colon < 0 || !int.TryParse(spec.Substring(colon + 1), out int n)) return GameObject.Find(spec);
+        string name = spec.Substring(0, colon);
+        foreach (GameObject go in Engine.Objects)
+            if (go.activeInHierarchy && go.name == name && --n == 0) return go;
+        return null;
+    }
+
+    /// <summary>A touch presses a button only while it is enabled and no canvas group above it
+    /// blocks interaction.</summary>
+    static bool Pressable(Button b) {
+        if (!b.enabled) return false;
+        for (Transform t = b.transform; t != null; t = t.parent) {
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && !group.interactable) return false;
+        }
         return true;
     }
 
@@ -149,12 +188,53 @@ public static class Program {
             if (slider != null) parts.Add("slider " + N(slider.value));
             var button = go.GetComponent<Button>();
             if (button != null) parts.Add(button.enabled ? "button" : "button off");
+            var nav = go.GetComponent<MenuNavigation>();
+            if (nav != null && nav.buttonHighlight != null)
+                foreach (var row in nav.rows)
+                    foreach (Transform b in row.columns)
+                        if (b != null && b.gameObject.activeInHierarchy && (Vector2)b.position == (Vector2)nav.buttonHighlight.position) parts.Add("highlight on " + b.name);
+            var field = go.GetComponent<InputField>();
+            if (field != null) parts.Add("field \"" + field.text + "\"");
             if (parts.Count > 0) sb.Append("\n  " + go.name + ": " + string.Join(", ", parts));
         }
         GameObject player = GameObject.Find("Player");
-        if (player != null) sb.Append("\n  Player at " + V(player.transform.position));
+        if (player != null) {
+            sb.Append("\n  Player at " + V(player.transform.position));
+            if (PlayerController.Instance != null) sb.Append(", roll " + N(PlayerController.Instance.childElement.transform.localEulerAngles.z));
+            Ahead(sb, player.transform);
+        }
         if (Camera.main != null) sb.Append("\n  Camera at " + V(Camera.main.transform.position));
         Engine.Log(sb.ToString());
+    }
+
+    /// <summary>The world objects ahead of the player, up to the obstacle generator's distance: each
+    /// visible part of a hierarchy that something can hit (obstacles, gems, bosses, shots; not the
+    /// floor, the scenery or the invisible triggers), with its height and distance ahead.</summary>
+    static void Ahead(StringBuilder sb, Transform player) {
+        float range = 150;
+        var solid = new HashSet<Transform>();
+        foreach (GameObject go in Engine.Objects) {
+            ObstacleGenerator2 generator = go.GetComponent<ObstacleGenerator2>();
+            if (generator != null) range = generator.GenerationDistance;
+            Collider c = go.GetComponent<Collider>();
+            if (c != null && c.enabled && go.activeInHierarchy) solid.Add(Item(go.transform));
+        }
+        var seen = new List<(float, string)>();
+        foreach (GameObject go in Engine.Objects) {
+            Transform root = Item(go.transform);
+            float ahead = go.transform.position.z - player.position.z;
+            if (!go.activeInHierarchy || go.GetComponent<MeshRenderer>() == null || root == Item(player) || !solid.Contains(root) || ahead < 0 || ahead > range) continue;
+            string name = root.name.Replace("(Clone)", "") + (go.transform == root ? "" : "/" + go.name);
+            seen.Add((ahead, "\n  ahead " + N(ahead) + ": " + name + " y " + N(go.transform.position.y)));
+        }
+        seen.Sort((x, y) => x.Item1.CompareTo(y.Item1));
+        foreach (var (_, line) in seen) sb.Append(line);
+    }
+
+    /// <summary>The whole object a part belongs to: its root, or the child of the pool that spawned it.</summary>
+    static Transform Item(Transform t) {
+        while (t.parent != null && t.parent.GetComponent<HellTap.PoolKit.Pool>() == null) t = t.parent;
+        return t;
     }
 
     static string N(float f) => f.ToString("0.##", Inv);

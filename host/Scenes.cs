@@ -127,7 +127,8 @@ public static partial class Scenes {
     }
 
     /// <summary>The credits: the camera under a scroll layer that moves forward, the credits canvas
-    /// (faded in by the controller) with its buttons, and the music.</summary>
+    /// (faded in by the controller) with its buttons (Back, the website link, the easter egg), and the
+    /// music.</summary>
     public static void BuildCreditsScene() {
         GameObject scrollLayer = Node("CameraScrollLayer");
         Camera camera = MainCamera(scrollLayer.transform, new Vector3(0, 5, 0));
@@ -142,6 +143,9 @@ public static partial class Scenes {
         Button back = MenuButton("BackButton", canvas.transform, "Back", new Vector3(0, -300, 0));
         var credits = Node("CreditsSceneController").AddComponent<CreditsSceneController>();
         back.onClick.AddListener(credits.BackToMainMenu);
+        MenuButton("LinkButton", canvas.transform, "Website", new Vector3(0, -200, 0)).onClick.AddListener(() => credits.openLink("https://example.com"));
+        Button egg = MenuButton("EasterEggButton", canvas.transform, "?", new Vector3(300, -300, 0));
+        egg.onClick.AddListener(egg.gameObject.AddComponent<ButtonController>().StartEasterEgg);
         credits.camera = camera.gameObject;
         credits.cameraScrollLayer = scrollLayer;
         credits.creditsCanvas = group;

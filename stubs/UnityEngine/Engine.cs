@@ -61,7 +61,7 @@ namespace UnityEngine {
             inFrame = true;
             try {
                 Time.Begin(dt);
-                Input.BeginFrame();
+                Input.BeginFrame(dt);
                 Raise(EarlyUpdate);
                 float fdt = Time.fixedDeltaTime;
                 while (Time.fixedTime + fdt <= Time.time + 1e-5f) {

@@ -20,12 +20,14 @@ namespace UnityEngine {
         public TouchPhase phase;
     }
 
-    /// <summary>Keys, mouse and touches as the host set them; a press is down for one frame. No axes are set.</summary>
+    /// <summary>Keys, mouse and touches as the host set them; a press is down for one frame. The Horizontal and
+    /// Vertical axes follow the arrow and WASD keys as Unity's default axes do.</summary>
     public static class Input {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly List<(KeyCode key, bool press)> queued = new List<(KeyCode, bool)>();
         static Vector2 scrollNext, scroll;
         static Touch[] touchNext, touchNow = new Touch[0];
+        static float horizontal, vertical;
 
         public static Vector3 mousePosition { get; private set; }
         public static Vector2 mouseScrollDelta => scroll;
@@ -36,7 +38,7 @@ namespace UnityEngine {
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => 0f;
+        public static float GetAxis(string axisName) => axisName == "Horizontal" ? horizontal : axisName == "Vertical" ? vertical : 0f;
         public static Touch GetTouch(int index) => touchNow[index];
 
         // ---- stand-in members for the host ----
@@ -53,7 +55,7 @@ namespace UnityEngine {
         public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 deltaPosition) =>
             touchNext = new[] { new Touch { phase = phase, position = position, deltaPosition = deltaPosition } };
 
-        internal static void BeginFrame() {
+        internal static void BeginFrame(float dt) {
             down.Clear(); up.Clear();
             var seen = new HashSet<KeyCode>(); // one change per key and frame; the rest wait
             var rest = new List<(KeyCode, bool)>();
@@ -67,11 +69,24 @@ namespace UnityEngine {
             queued.AddRange(rest);
             scroll = scrollNext; scrollNext = Vector2.zero;
             touchNow = touchNext ?? new Touch[0]; touchNext = null;
+            horizontal = Axis(horizontal, KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A, dt);
+            vertical = Axis(vertical, KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S, dt);
+        }
+
+        /// <summary>Toward +1 or -1 at 3 a second while a key of that side is held, back to 0 at 3 a second,
+        /// snapping to 0 on reversal.</summary>
+        static float Axis(float value, KeyCode plus, KeyCode altPlus, KeyCode minus, KeyCode altMinus, float dt) {
+            int target = (GetKey(plus) || GetKey(altPlus) ? 1 : 0) - (GetKey(minus) || GetKey(altMinus) ? 1 : 0);
+            float step = 3 * dt;
+            if (value * target < 0) value = 0;
+            if (target != 0) return Mathf.Clamp(value + target * step, -1, 1);
+            return Mathf.Abs(value) <= step ? 0 : value - (value > 0 ? step : -step);
         }
 
         internal static void Clear() {
             held.Clear(); down.Clear(); up.Clear(); queued.Clear();
             scroll = scrollNext = Vector2.zero; touchNext = null; touchNow = new Touch[0]; mousePosition = Vector3.zero;
+            horizontal = vertical = 0;
         }
     }
 }

@@ -93,7 +93,7 @@ namespace UnityEngine {
         static object Remap(object v, Dictionary<Object, Object> map) {
             switch (v) {
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
-                case Events.IEventCopy e: return e.Copy();
+                case Events.IEventCopy e: return e.Copy(map);
                 case Array a: {
                     var n = (Array)a.Clone();
                     if (!a.GetType().GetElementType().IsValueType)
