@@ -14,12 +14,8 @@ namespace InControl {
     public class InputControl {
         bool held, pressEvent, releaseEvent;
 
-        public InputControlType Target { get; }
-        public bool IsPressed { get; private set; }
         public bool WasPressed { get; private set; }
         public bool WasReleased { get; private set; }
-
-        public InputControl(InputControlType target) { Target = target; }
 
         /// <summary>Stand-in member: press or release; shows in the next frame's flags.</summary>
         public void SetPressed(bool held) {
@@ -33,7 +29,6 @@ namespace InControl {
             WasPressed = pressEvent;
             WasReleased = releaseEvent;
             pressEvent = releaseEvent = false;
-            IsPressed = held;
         }
     }
 
@@ -43,7 +38,7 @@ namespace InControl {
 
         public InputDevice() {
             foreach (InputControlType t in Enum.GetValues(typeof(InputControlType)))
-                controls[t] = new InputControl(t);
+                controls[t] = new InputControl();
         }
 
         public InputControl GetControl(InputControlType type) { return controls[type]; }

@@ -44,8 +44,6 @@ namespace HellTap.PoolKit {
         void OnDisable() => PoolKit.Unregister(this);
         void OnDestroy() => PoolKit.Unregister(this);
 
-        public Transform Spawn(string prefabName) => SpawnGO(prefabName)?.transform;
-
         public Transform Spawn(string prefabName, Vector3 position, Quaternion rotation) =>
             SpawnGO(prefabName, position, rotation, null)?.transform;
 
@@ -57,9 +55,6 @@ namespace HellTap.PoolKit {
             GameObject prefab = Prefab(prefabName);
             return prefab == null ? null : Take(prefab, prefab.transform.position, prefab.transform.rotation, null);
         }
-
-        public GameObject SpawnGO(string prefabName, Vector3 position, Quaternion rotation) =>
-            SpawnGO(prefabName, position, rotation, null);
 
         public GameObject SpawnGO(string prefabName, Vector3 position, Quaternion rotation, Transform parent) {
             GameObject prefab = Prefab(prefabName);

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Purchasing (Unity IAP): the namespace that src imports. Not Unity IAP.
+// Stand-in for UnityEngine.Purchasing (Unity IAP): src only imports the namespace, so it holds no members.
 namespace UnityEngine.Purchasing {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    /// <summary>Keeps the namespace in the assembly; the game names nothing from it.</summary>
+    public enum ProductType { }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine {
     public static class Mathf {
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
-        public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) => MathF.Abs(f);
         public static int Abs(int v) => Math.Abs(v);
@@ -33,35 +32,23 @@ namespace UnityEngine {
         }
         public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
 
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) =>
-            SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) =>
-            SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        /// <summary>Critically damped spring towards target; never overshoots it.</summary>
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {
+        /// <summary>A critically damped spring towards target the short way round, over Time.deltaTime; never
+        /// overshoots it. The result is not wrapped into 0..360.</summary>
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
+            target = current + DeltaAngle(current, target);
             smoothTime = MathF.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
+            float omega = 2f / smoothTime, deltaTime = Time.deltaTime;
             float k = omega * deltaTime;
             float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k); // approximates e^-k
-            float maxChange = maxSpeed * smoothTime;
-            float change = Clamp(current - target, -maxChange, maxChange);
-            float goal = target;
-            target = current - change;
+            float change = current - target;
             float temp = (currentVelocity + omega * change) * deltaTime;
             currentVelocity = (currentVelocity - omega * temp) * decay;
             float result = target + (change + temp) * decay;
-            if (goal - current > 0f == result > goal) {
-                result = goal;
+            if (target - current > 0f == result > target) {
+                result = target;
                 currentVelocity = 0f;
             }
             return result;
         }
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) =>
-            SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) =>
-            SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        /// <summary>SmoothDamp the short way round; the result is not wrapped into 0..360.</summary>
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) =>
-            SmoothDamp(current, current + DeltaAngle(current, target), ref currentVelocity, smoothTime, maxSpeed, deltaTime);
     }
 }

@@ -34,9 +34,6 @@ namespace UnityEngine {
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
     }
 
     /// <summary>Layer names: Unity's built-in ones and the project's.</summary>
@@ -91,7 +88,7 @@ namespace UnityEngine {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (Slab(ray, c.bounds, out float d) && d <= best) {
                     best = d; any = true;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return any;

@@ -10,22 +10,19 @@ namespace UnityEngine {
         public Rect(float x, float y, float width, float height) { m_X = x; m_Y = y; m_Width = width; m_Height = height; }
         public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
-        public float x { get => m_X; set => m_X = value; }
-        public float y { get => m_Y; set => m_Y = value; }
-        public float width { get => m_Width; set => m_Width = value; }
-        /// <summary>Setting a min edge keeps the max edge where it is.</summary>
-        public float xMin { get => m_X; set { float old = xMax; m_X = value; m_Width = old - m_X; } }
-        public float yMin { get => m_Y; set { float old = yMax; m_Y = value; m_Height = old - m_Y; } }
-        public float xMax { get => m_X + m_Width; set => m_Width = value - m_X; }
-        public float yMax { get => m_Y + m_Height; set => m_Height = value - m_Y; }
+        public float x => m_X;
+        public float y => m_Y;
+        public float width => m_Width;
+        public float xMin => m_X;
+        public float yMin => m_Y;
+        public float xMax => m_X + m_Width;
+        public float yMax => m_Y + m_Height;
 
         /// <summary>True when the point lies inside (min edges included, max edges not).</summary>
         public bool Contains(Vector2 p) =>
             p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains(new Vector2(p.x, p.y));
 
-        public static bool operator ==(Rect a, Rect b) => a.Equals(b);
-        public static bool operator !=(Rect a, Rect b) => !a.Equals(b);
         public bool Equals(Rect o) => m_X.Equals(o.m_X) && m_Y.Equals(o.m_Y) && m_Width.Equals(o.m_Width) && m_Height.Equals(o.m_Height);
         public override bool Equals(object o) => o is Rect r && Equals(r);
         public override int GetHashCode() => HashCode.Combine(m_X, m_Y, m_Width, m_Height);

@@ -17,10 +17,8 @@ namespace UnityEngine {
 
     /// <summary>Bounds of a unit cube as placed by the transform; material: a copy of the shared one, made on first use.</summary>
     public class Renderer : Component {
-        bool on = true;
         Material own; // the shared material until `material` makes this renderer's own copy (clones share it too)
         [System.NonSerialized] bool mine;
-        public bool enabled { get => on; set => on = value; }
         public Material material {
             get {
                 if (!mine) own = new Material { name = name + " (Instance)", color = own?.color ?? Color.white };

@@ -8,7 +8,6 @@ namespace UnityEngine {
         public static float time => inFixed ? fixedTime : frameTime;
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
@@ -16,7 +15,6 @@ namespace UnityEngine {
 
         internal static void Begin(float dt) {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             frameDelta = dt * scale;
             frameTime += frameDelta;
@@ -24,7 +22,7 @@ namespace UnityEngine {
 
         internal static void Clear() {
             frameTime = frameDelta = 0; scale = 1; inFixed = false;
-            unscaledTime = unscaledDeltaTime = fixedTime = 0; fixedDeltaTime = 0.02f; frameCount = 0;
+            unscaledTime = fixedTime = 0; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }
 }

@@ -8,16 +8,10 @@ namespace com.ootii.Messages {
     /// <summary>What a listener receives.</summary>
     public interface IMessage {
         string Type { get; set; }
-        object Sender { get; set; }
-        object Data { get; set; }
-        float Delay { get; set; }
     }
 
     public class Message : IMessage {
         public string Type { get; set; }
-        public object Sender { get; set; }
-        public object Data { get; set; }
-        public float Delay { get; set; }
     }
 
     /// <summary>Delivers messages by type to the handlers listening for it. A handler is listed once per type;
@@ -51,7 +45,7 @@ namespace com.ootii.Messages {
 
         /// <summary>Delivers now when rDelay is 0 or less, else after rDelay seconds of game time.</summary>
         public static void SendMessage(string rType, float rDelay = 0f) {
-            var message = new Message { Type = rType, Delay = rDelay };
+            var message = new Message { Type = rType };
             if (rDelay <= 0f) { Deliver(message); return; }
             float due = Time.time + rDelay;
             int i = pending.Count;
