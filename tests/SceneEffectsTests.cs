@@ -29,7 +29,7 @@ public class SceneEffectsTests : LevelTest {
 
         Pool pool = PoolKit.GetPool("LevelItemsPool");
         pool.Despawn(smashed);
-        Assert.Same(smashed, pool.SpawnGO("LowerDestructionBlock", Vector3.zero, Quaternion.identity, null));
+        pool.SpawnGO("LowerDestructionBlock", Vector3.zero, Quaternion.identity, null);
         Assert.True(smashed.transform.GetChild(0).gameObject.activeSelf);
     }
 

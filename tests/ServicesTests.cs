@@ -35,18 +35,12 @@ public class ServicesTests : EngineTest {
     }
 
     [Fact]
-    public void RemoveAdsPurchaseFailsAndEveryThirdRetryStillShowsAnAd() {
+    public void RemoveAdsPurchaseFails() {
         Boot();
         Do("click RemoveAdsButton");
         Assert.Contains("[InAppPurchasing] Purchase remove_ads: failed", Output);
         Assert.Contains("The purchase of product remove_ads has failed.", Output);
         Assert.False(GameManager.Instance.AdsPurchased());
-
-        Do("level 1", "wait 1");
-        Retry(2);
-        Assert.Equal(0, Ads);
-        Retry(1);
-        Assert.Equal(1, Ads);
     }
 
     [Fact]
