@@ -46,22 +46,19 @@ public class DialogTests : LevelTest {
     }
 
     /// <summary>With the story skipped a level starts without its dialogs, but a tutorial keeps
-    /// them (the Tutorial has none: the test writes a copy with a dialog first, then deletes it).</summary>
+    /// them (the Tutorial has none: the test adds a copy with a dialog to a copy of the levels).</summary>
     [Theory]
     [InlineData("EasterEgg", false)]
     [InlineData("ZzTutorialWithDialog", true)]
     public void SkipStoryOptionDropsDialogSectionsButNotInATutorial(string file, bool kept) {
         const string levels = "Assets/Resources/Levels/", list = "\"levelSections\": [";
         string dialog = "{\"sectionType\": \"dialog\", \"camera\": \"Normal\", \"dialogs\": [{\"dialogText\": \"Hello.\"}]},";
+        UseCopyOfAssets();
         File.WriteAllText(levels + "ZzTutorialWithDialog.json", File.ReadAllText(levels + "Tutorial.json").Replace(list, list + dialog));
-        try {
-            Do("pref SKIPSTORYOPTION 1");
-            StartAt(file, 0);
-            Do("wait 3");
-            Assert.Equal(kept, GameObject.Find("DialogCanvas") != null);
-            Assert.Equal(kept, LevelManager.Instance.GetLevel().levelSections.Exists(s => s.sectionType == "dialog"));
-        } finally {
-            File.Delete(levels + "ZzTutorialWithDialog.json");
-        }
+        Do("pref SKIPSTORYOPTION 1");
+        StartAt(file, 0);
+        Do("wait 3");
+        Assert.Equal(kept, GameObject.Find("DialogCanvas") != null);
+        Assert.Equal(kept, LevelManager.Instance.GetLevel().levelSections.Exists(s => s.sectionType == "dialog"));
     }
 }

@@ -16,6 +16,7 @@ using Xunit;
 public abstract class EngineTest : IDisposable {
     readonly TextWriter console = Console.Out;
     readonly StringWriter output = new StringWriter();
+    string copy;
 
     protected EngineTest() {
         string dir = AppContext.BaseDirectory;
@@ -31,6 +32,18 @@ public abstract class EngineTest : IDisposable {
     public void Dispose() {
         Engine.Reset();
         Console.SetOut(console);
+        if (copy != null) Directory.Delete(copy, true);
+    }
+
+    /// <summary>Runs the rest of the test in a copy of Assets/ in a temporary directory, deleted after
+    /// the test, so what the game or the test writes there never reaches the repository.</summary>
+    protected void UseCopyOfAssets() {
+        copy = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles("Assets", "*", SearchOption.AllDirectories)) {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(copy, file)));
+            File.Copy(file, Path.Combine(copy, file));
+        }
+        Directory.SetCurrentDirectory(copy);
     }
 
     /// <summary>All that the game and the stand-ins printed so far.</summary>
