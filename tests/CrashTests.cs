@@ -27,7 +27,7 @@ public class CrashTests : LevelTest {
         Do("wait 7.5");
         Assert.True(Crashed);
 
-        Do("click RetryButton", "wait 1.6");
+        Do("click RetryButton", "click RetryButton", "wait 1.6");   // the second press meets a disabled button
         Assert.Equal(1, GameManager.Instance.retries);
         Assert.Equal(new[] { "obstacles", "bossFight" }, LevelManager.Instance.GetLevel().levelSections.Select(s => s.sectionType));
         Assert.Null(GameObject.Find("DialogCanvas"));

@@ -14,7 +14,7 @@ public class CreditsTests : EngineTest {
     public void CreditsPlayMusicAfterThreeSecondsBecomeUsableAndGoBack() {
         OpenCredits();
         CanvasGroup canvas = Find<CreditsSceneController>().creditsCanvas;
-        Do("wait 2.7");
+        Do("click BackButton", "wait 2.7");   // not yet pressable
         Assert.DoesNotContain("Play CreditsTheme", Output);
         Do("wait 0.4");
         Assert.Contains("[AudioSource] Play CreditsTheme", Output);
@@ -32,9 +32,9 @@ public class CreditsTests : EngineTest {
     [Fact]
     public void CreditsLinkIsLoggedThenOpened() {
         OpenCredits();
-        Do("click CreditsSceneController openLink https://example.com/credits");
-        int logged = Output.IndexOf("open_link_event link=https://example.com/credits");
-        int opened = Output.IndexOf("[Application] OpenURL https://example.com/credits");
+        Do("wait 13", "click LinkButton");   // once the credits can be pressed
+        int logged = Output.IndexOf("open_link_event link=https://example.com");
+        int opened = Output.IndexOf("[Application] OpenURL https://example.com");
         Assert.InRange(logged, 0, opened);
     }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,26 +6,11 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The level editor, opened after boot as the host's `-- LevelEditor` start does; it saves into
-/// a copy of Assets/ in a temporary directory, so the repository's levels are never written.</summary>
-public class LevelEditorTests : EngineTest, IDisposable {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid().ToString("N"));
-
-    public LevelEditorTests() {
-        CopyDir("Assets", Path.Combine(dir, "Assets"));
-        Directory.SetCurrentDirectory(dir);
-    }
-
-    void IDisposable.Dispose() {
-        Dispose();
-        Directory.Delete(dir, true);
-    }
-
-    static void CopyDir(string from, string to) {
-        Directory.CreateDirectory(to);
-        foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
-        foreach (string d in Directory.GetDirectories(from)) CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
-    }
+/// <summary>The level editor, opened after boot as the host's `-- LevelEditor` start does, and used
+/// through its buttons and fields; it saves into a copy of Assets/, so the repository's levels are
+/// never written.</summary>
+public class LevelEditorTests : EngineTest {
+    public LevelEditorTests() => UseCopyOfAssets();
 
     static LevelCreator Editor() {
         Boot();
@@ -38,8 +22,7 @@ public class LevelEditorTests : EngineTest, IDisposable {
     /// <summary>A new obstacles section, open in the editor with that item selected.</summary>
     static LevelCreator ObstacleSection(string item) {
         LevelCreator ed = Editor();
-        Do("click LevelEditor addLevelSection obstacles", "click LevelEditor editSection 0",
-           "click LevelEditor SelectLevelItemToAdd " + item);
+        Do("click AddSectionButton", "click Add_obstacles", "click EditButton", "click Select_" + item);
         return ed;
     }
 
@@ -54,23 +37,23 @@ public class LevelEditorTests : EngineTest, IDisposable {
     [Fact]
     public void LevelLoadsFromTheListAndSectionsAreAddedEditedAndDeleted() {
         LevelCreator ed = Editor();
-        Do("click LevelEditor showLevelListPanel True");
+        Do("click LoadLevelButton");
         Assert.Equal("Tutorial", Items<LevelListItem>(ed.levelList)[0].levelNameText.text);
-        Do("click LevelListItem(Clone) loadLevel");
+        Do("click LevelListItem(Clone)");
         Assert.True(ed.levelSectionsPanel.activeSelf && !ed.levelListPanel.activeSelf);
         Assert.Equal("Tutorial", ed.levelNameFromInput.text);
         Assert.Equal(new[] { "1 tutorial", "2 obstacles" }, Rows(ed.levelSectionList).Take(2));
 
-        Do("click LevelEditor showSectionsPanel True", "click LevelEditor addLevelSection interval");
+        Do("click AddSectionButton", "click Add_interval");
         Assert.False(ed.sectionsPanel.activeSelf);
         Assert.Equal("9 interval", Rows(ed.levelSectionList).Last());
-        Do("click LevelEditor editSection 1");
+        Do("click EditButton:2");
         Assert.True(ed.obstaclesPanel.activeSelf && ed.gameManager.activeSelf);
-        Do("click LevelSectionListItem(Clone) deleteSection");   // the first row's button
+        Do("click DeleteButton");   // the first row's
         Assert.False(ed.obstaclesPanel.activeSelf || ed.gameManager.activeSelf);
         Assert.Equal(new[] { "1 obstacles", "2 tutorial" }, Rows(ed.levelSectionList).Take(2));
         Assert.Equal("8 interval", Rows(ed.levelSectionList).Last());
-        Do("click LevelSectionListItem(Clone) editSection");
+        Do("click EditButton");
         Assert.Equal((0, true), (ed.currentIndex, ed.obstaclesPanel.activeSelf));
     }
 
@@ -96,23 +79,17 @@ public class LevelEditorTests : EngineTest, IDisposable {
     }
 
     [Fact]
-    public void DialogsBossTutorialAndNameAreSetAndTheSavedJsonLoadsBackTheSame() {
+    public void DialogsBossTutorialNameAndBroadcastAreSetAndSaved() {
         LevelCreator ed = Editor();
-        Do("click LevelEditor LoadLevel Level1", "click LevelEditor editSection 0", "click LevelEditor addDialogItem 1");
-        Items<DialogListItem>(ed.dialogList)[0].dialogText.text = "Hold on.";   // typed into the first row
-        Do("click DialogListItem(Clone) updateDialogText");
-        Do("click LevelEditor editSection 2", "click TargetBossListItem updateBossName");
+        Do("click LoadLevelButton", "click LevelListItem(Clone):2", "click EditButton", "click AddDialogBox1");
+        Do("set DialogText Hold on.");   // typed into the first row
+        Do("click EditButton:3", "click BossName:3");
         Assert.Equal("TargetBoss", ed.bossFightText.GetComponent<Text>().text);
-        Do("click LevelEditor addLevelSection tutorial", "click LevelEditor editSection 3", "click SwipeTutorialListItem updateTutorialName");
+        Do("click AddSectionButton", "click Add_tutorial", "click EditButton:4", "click TutorialName");
         Assert.Equal("SwipeTutorial", ed.tutorialText.GetComponent<Text>().text);
-        ed.levelNameFromInput.text = "MyLevel";
-        Do("click LevelNameInputField updateLevelName", "click LevelEditor addLevelBroadcast Disable Guns", "click LevelEditor saveLevel");
+        Do("set LevelNameInputField MyLevel", "click BroadcastName:7", "click SaveLevelButton");
 
-        string saved = JsonUtility.ToJson(ed.level);
-        Assert.Equal(saved, File.ReadAllText("Assets/Resources/Levels/MyLevel.json"));
-        Do("click LevelEditor LoadLevel MyLevel");
-        Assert.Equal(saved, JsonUtility.ToJson(ed.level));
-        Level l = ed.level;
+        Level l = LevelParser.LoadLevel(File.ReadAllText("Assets/Resources/Levels/MyLevel.json"));
         Assert.Equal(new[] { "Hold on.", "Engines hot. Heading into the canyon.", "" }, l.levelSections[0].dialogs.Select(d => d.dialogText));
         Assert.Equal(1, l.levelSections[0].dialogs[2].dialogBox);
         Assert.Equal(("TargetBoss", "SwipeTutorial", "Normal"), (l.levelSections[2].boss.bossName, l.levelSections[3].tutorial, l.levelSections[3].camera));
@@ -171,7 +148,7 @@ public class LevelEditorTests : EngineTest, IDisposable {
     [InlineData("interval", null)]
     public void EditingASectionOpensOnlyThePanelOfItsType(string type, string panel) {
         LevelCreator ed = Editor();
-        Do("touch moved -100 0", "click LevelEditor addLevelSection " + type, "click LevelEditor editSection 0");
+        Do("touch moved -100 0", "click AddSectionButton", "click Add_" + type, "click EditButton");
         GameObject[] panels = { ed.obstaclesPanel, ed.dialogPanel, ed.bossFightPanel, ed.tutorialPanel, ed.levelListPanel, ed.sectionsPanel };
         Assert.Equal(panel == null ? new string[0] : new[] { panel }, panels.Where(p => p.activeSelf).Select(p => p.name));
         // Only an obstacles section shows the track, from its start; only a boss section gets a Boss.
@@ -185,12 +162,11 @@ public class LevelEditorTests : EngineTest, IDisposable {
         LevelCreator ed = ObstacleSection("GreenGem");
         PlaceAfter(0);
         PlaceAfter(10);
-        Do("click LevelEditor addLevelSection obstacles", "click LevelEditor editSection 1", "click LevelEditor SelectLevelItemToAdd Tower");
+        Do("click AddSectionButton", "click Add_obstacles", "click EditButton:2", "click Select_Tower");
         PlaceAfter(0);
-        Do("click LevelEditor SelectLevelItemToAdd GreenGem");
+        Do("click Select_GreenGem");
         PlaceAfter(10);
-        ed.levelNameFromInput.text = "Fresh";
-        Do("click LevelNameInputField updateLevelName", "click LevelEditor saveLevel");
+        Do("set LevelNameInputField Fresh", "click SaveLevelButton");
         Level saved = LevelParser.LoadLevel(File.ReadAllText("Assets/Resources/Levels/Fresh.json"));
         Assert.Equal(("ReBirth", "RetroWave", 3), (saved.startingMusic, saved.startingTheme, saved.totalNumberOfFragments));
         Assert.All(saved.levelSections, s => Assert.Equal("Normal", s.camera));

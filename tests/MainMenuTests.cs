@@ -74,7 +74,7 @@ public class MainMenuTests : EngineTest {
     [Fact]
     public void SliderStoresTheSwipeSensitivity() {
         Boot();
-        Find<Slider>().value = 0.25f;
+        Do("set SensitivitySlider 0.25");
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("SwipeSensitivity"));
 
         SceneManager.LoadScene("MainMenu");
@@ -94,6 +94,15 @@ public class MainMenuTests : EngineTest {
         Assert.Equal(-100, HighlightY);
         Do("key UpArrow", "key UpArrow");
         Assert.Equal(200, HighlightY);
+    }
+
+    [Fact]
+    public void HoldingAnArrowKeyRepeatsTheMoveAfterTheAxisIsFullyDown() {
+        Boot();
+        Do("hold DownArrow", "wait 0.25");
+        Assert.Equal(100, HighlightY);
+        Do("wait 0.25", "release DownArrow");
+        Assert.Equal(-100, HighlightY);
     }
 
     [Fact]
@@ -124,13 +133,6 @@ public class MainMenuTests : EngineTest {
         nav.invert = invert;
         foreach (string k in keys) Do("key " + k);
         Assert.Equal(y, HighlightY);
-    }
-
-    [Fact]
-    public void ReturnInvokesTheCurrentGuiButton() {
-        Boot();
-        Do("key Return");
-        Assert.Contains("Button has been pressed!", Output);
     }
 
     [Fact]

@@ -29,6 +29,10 @@ public class ObstacleTests : LevelTest {
         Assert.True(ObstacleGenerator2.Instance.generatedObjects[0].transform.GetChild(0).gameObject.activeSelf);
         Do("wait 2");
         Assert.EndsWith("BlockUpperHorizontal 0 160, Grinder 6.5 185", Placed());
+        // The screen shows them ahead of the craft, each with its height, the invisible trigger not.
+        Do("screen");
+        Assert.Matches(@"ahead \d+: BlockLowerHorizontal/Wall y 0\n  ahead \d+: GreenGem/Gem y 6.5", Output);
+        Assert.DoesNotContain("Trigger", Output);
     }
 
     [Fact]
@@ -38,7 +42,9 @@ public class ObstacleTests : LevelTest {
         // Through the low flat gap as it starts; then up and rolled, over the gem, through the
         // middle upright gap.
         Assert.Equal(1, passed);
-        Do("pad DPadUp", "pad Action4", "wait 2.5");
+        Do("pad DPadUp", "pad Action4", "wait 2.5", "screen");
+        Assert.Contains("Player at (0, 6.5, ", Output);
+        Assert.Contains("roll 270", Output);
 
         Assert.Equal(2, passed);
         Assert.True(Craft.gameObject.activeSelf);

@@ -6,10 +6,9 @@ using Xunit;
 /// <summary>The levels outside the menu's list, loaded by name.</summary>
 public class SpecialLevelTests : EngineTest {
     [Fact]
-    public void EasterEggLoadsByNameWithItsThemeMusicAndDialog() {
+    public void CreditsEasterEggButtonLoadsItWithItsThemeMusicAndDialog() {
         Boot();
-        GameManager.Instance.loadEasterEgg();
-        Do("wait 3");
+        Do("click CreditsButton", "wait 13.5", "click EasterEggButton", "wait 3");
         Assert.Equal("GameplayScene", SceneManager.GetActiveScene().name);
         Assert.Equal("EasterEgg", GameManager.Instance.currentLevel.fileName);
         Assert.Equal("OceanSky", Find<TimeOfDayController>().skyProfile.name);
