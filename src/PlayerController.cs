@@ -717,8 +717,10 @@ public class PlayerController : MonoBehaviour
     //Move player down an elevation
     void moveObjectDown(IMessage rMessage)
     {
-        // Unlike moving up, this does not check controlsEnabled, so a down swipe still works while
-        // controls are disabled as long as movement is enabled.
+        if (!controlsEnabled)
+        {
+            return;
+        }
         if (!movementEnabled)
         {
             return;

@@ -109,13 +109,16 @@ public class FlyTests : LevelTest {
         Assert.NotNull(GameObject.Find("ShootButton"));
     }
 
-    /// <summary>Canyon Run's first section is a dialog: it sends Disable Controls.</summary>
+    /// <summary>Canyon Run's first section is a dialog: it sends Disable Controls. The craft enters
+    /// it in the middle lane, where a move either way would show.</summary>
     [Fact]
     public void DialogDisablesTheControls() {
-        Play(1, 5.6f);
+        Play(1, 1.5f);
+        Do("key UpArrow", "wait 4.1");
         Assert.True(GameObject.Find("DialogCanvas") != null);
         Do("key UpArrow", "key Space", "key RightArrow", "padhold Action1", "wait 0.1");
-        Assert.Equal(0, Craft.currentElevationIndex);
+        Swipe(0, -300);
+        Assert.Equal(1, Craft.currentElevationIndex);
         Assert.Equal(0f, Craft.rotation);
         Assert.False(Craft.boosting);
         Assert.False(Shooting);
