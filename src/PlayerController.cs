@@ -361,7 +361,7 @@ public class PlayerController : MonoBehaviour
             delegate
             {
                 //Disable self after a while
-                Instance.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
         );
     }

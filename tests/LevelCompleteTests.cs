@@ -61,8 +61,10 @@ public class LevelCompleteTests : LevelTest {
         Assert.Equal(next, LevelManager.Instance.GetLevel().name);
     }
 
+    /// <summary>Next, pressed as soon as the screen shows (3 s), loads Level1 before the ended
+    /// level's craft is put away (5 s): Level1's craft stays.</summary>
     [Fact]
-    public void ATutorialEndsOnTheTutorialCompleteScreen() {
+    public void ATutorialEndsOnTheTutorialCompleteScreenAndItsNextLeadsOn() {
         Play(0, 1.5f);
         EndSections(8);
         Do("wait 3.2");
@@ -70,5 +72,9 @@ public class LevelCompleteTests : LevelTest {
         Assert.NotNull(GameObject.Find("TutorialCompleteScreen"));
         Assert.Null(GameObject.Find("ChallengeCompleteScreen"));
         Assert.Equal(1, PlayerPrefs.GetInt("TutorialComplete"));
+
+        Do("click TutorialNextButton", "wait 2");
+        Assert.Equal("Level1", LevelManager.Instance.GetLevel().name);
+        Assert.True(Craft.gameObject.activeSelf);
     }
 }
