@@ -193,7 +193,7 @@ ResumeTimer);
         if (levelSession != null)
         {
             countingDown = false;
-            countingDown = false;
+            countingUp = false;
             return levelSession;
         }
         else
