@@ -79,8 +79,8 @@ public class PlayerGunController : MonoBehaviour
         // message is sent.
         MessageDispatcher.AddListener("Disable Guns", DisableGuns, true);
         MessageDispatcher.AddListener("Enable Guns", EnableGuns, true);
-        MessageDispatcher.AddListener("Disable Controls", DisableControls);
-        MessageDispatcher.AddListener("Enable Controls", EnableControls);
+        MessageDispatcher.AddListener("Disable Controls", DisableControls, true);
+        MessageDispatcher.AddListener("Enable Controls", EnableControls, true);
     }
 
     protected virtual void OnDisable()
