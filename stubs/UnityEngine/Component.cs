@@ -16,7 +16,6 @@ namespace UnityEngine {
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     /// <summary>A component that can be enabled; its OnEnable/OnDisable follow enabled and the object's activity.</summary>

@@ -9,7 +9,6 @@ namespace UnityEngine {
         internal bool activeSelf0 = true, isPrefab, kept;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components) {
             this.name = name;

@@ -37,11 +37,6 @@ namespace UnityEngine {
         }
 
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-            var t = (original as GameObject)?.transform ?? (original as Component)?.transform;
-            return instantiateInWorldSpace && t != null ? Clone(original, parent, true, t.position, t.rotation) : Clone(original, parent, false, default, default);
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Clone(original, parent, true, position, rotation);
 

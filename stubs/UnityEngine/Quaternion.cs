@@ -26,10 +26,6 @@ namespace UnityEngine {
             return v + t * q.w + Vector3.Cross(u, t);
         }
 
-        /// <summary>Equal when they describe (almost) the same rotation.</summary>
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         public static Quaternion Euler(float x, float y, float z) {
@@ -137,7 +133,6 @@ namespace UnityEngine {
             return m < 1e-5f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
         public Quaternion normalized => Normalize(this);
-        public void Normalize() { this = Normalize(this); }
 
         public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
         public override bool Equals(object o) => o is Quaternion q && Equals(q);

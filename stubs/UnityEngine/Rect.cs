@@ -8,7 +8,6 @@ namespace UnityEngine {
         float m_X, m_Y, m_Width, m_Height;
 
         public Rect(float x, float y, float width, float height) { m_X = x; m_Y = y; m_Width = width; m_Height = height; }
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
         public float x => m_X;
         public float y => m_Y;
@@ -21,7 +20,6 @@ namespace UnityEngine {
         /// <summary>True when the point lies inside (min edges included, max edges not).</summary>
         public bool Contains(Vector2 p) =>
             p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        public bool Contains(Vector3 p) => Contains(new Vector2(p.x, p.y));
 
         public bool Equals(Rect o) => m_X.Equals(o.m_X) && m_Y.Equals(o.m_Y) && m_Width.Equals(o.m_Width) && m_Height.Equals(o.m_Height);
         public override bool Equals(object o) => o is Rect r && Equals(r);

@@ -59,7 +59,6 @@ namespace UnityEngine {
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays) {
             if (p == parentT) return;
             Vector3 pos = position, scl = lossyScale;
