@@ -6,7 +6,7 @@ using UnityEngine;
 namespace InControl {
     /// <summary>Names of the device controls that the scripts and touch controls use.</summary>
     public enum InputControlType {
-        None, DPadUp, DPadDown, DPadLeft, DPadRight, Action1, Action2, Action3, Action4,
+        DPadUp, DPadDown, DPadLeft, DPadRight, Action1, Action3, Action4,
         LeftBumper, RightBumper, LeftTrigger, RightTrigger, LeftStickUp, LeftStickDown
     }
 

@@ -8,8 +8,7 @@ namespace InControl {
     /// touches: a touch belongs to the control it began in (buttons before swipe areas).</summary>
     public abstract class TouchControl : MonoBehaviour {
         public enum ButtonTarget {
-            None, DPadUp, DPadDown, DPadLeft, DPadRight, Action1, Action2, Action3, Action4,
-            LeftBumper, RightBumper, LeftTrigger, RightTrigger
+            None, DPadUp, DPadDown, DPadLeft, DPadRight, Action1, Action3, Action4
         }
 
         static readonly List<TouchControl> enabledControls = new List<TouchControl>();

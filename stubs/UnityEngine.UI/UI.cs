@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI (Unity UI): Graphic, Image, Text, Selectable, Button, Slider, InputField.
+// Stand-in for UnityEngine.UI (Unity UI): Graphic, Image, Text, Button, Slider, InputField.
 // Not Unity UI: nothing is drawn or laid out; the elements keep their state and events.
 using UnityEngine.Events;
 
@@ -9,7 +9,7 @@ namespace UnityEngine.UI {
     }
 
     public sealed class Image : Graphic {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled }
         public Type type;
         float fill = 1f;
         /// <summary>Kept within 0..1, as Unity's Image keeps it.</summary>
@@ -20,17 +20,14 @@ namespace UnityEngine.UI {
         public string text = "";
     }
 
-    public class Selectable : MonoBehaviour {
-    }
-
     /// <summary>onClick is what a click does (the host raises it, or sends the method a button names).</summary>
-    public sealed class Button : Selectable {
+    public sealed class Button : MonoBehaviour {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     /// <summary>A value clamped to min..max; a change raises onValueChanged.</summary>
-    public sealed class Slider : Selectable {
+    public sealed class Slider : MonoBehaviour {
         public class SliderEvent : UnityEvent<float> { }
         public float minValue, maxValue = 1f;
         float val;
@@ -47,7 +44,7 @@ namespace UnityEngine.UI {
     }
 
     /// <summary>Text entry; a change of text raises onValueChanged.</summary>
-    public sealed class InputField : Selectable {
+    public sealed class InputField : MonoBehaviour {
         public class OnChangeEvent : UnityEvent<string> { }
         string value = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();

@@ -30,8 +30,8 @@ namespace UnityEngine {
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float startedAt;
 
-        public bool IsAlive(bool withChildren = true) => playing && (loop || Time.time - startedAt < duration);
-        public void Play(bool withChildren = true) { playing = true; startedAt = Time.time; }
-        public void Stop(bool withChildren = true) => playing = false;
+        public bool IsAlive() => playing && (loop || Time.time - startedAt < duration);
+        public void Play() { playing = true; startedAt = Time.time; }
+        public void Stop() => playing = false;
     }
 }

@@ -47,7 +47,7 @@ namespace UnityEngine {
             startedAt = Time.time;
             Engine.Log("[AudioSource] Play " + (clip == null ? "(no clip)" : clip.name));
         }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) {
+        public void PlayOneShot(AudioClip oneShot) {
             if (!CanPlay() || oneShot == null) return;
             Engine.Log("[AudioSource] PlayOneShot " + oneShot.name);
         }

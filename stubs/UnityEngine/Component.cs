@@ -55,10 +55,8 @@ namespace UnityEngine {
         }
     }
 
-    public class YieldInstruction { }
-
     /// <summary>A running coroutine: a stack of nested enumerators and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction {
+    public sealed class Coroutine {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
@@ -93,7 +91,7 @@ namespace UnityEngine {
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction {
+    public sealed class WaitForSeconds {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }

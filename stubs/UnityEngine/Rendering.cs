@@ -70,7 +70,7 @@ namespace UnityEngine {
         }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, AutoRotation = 5 }
 
     /// <summary>A 1080 x 1920 portrait screen; orientation flags kept.</summary>
     public static class Screen {
