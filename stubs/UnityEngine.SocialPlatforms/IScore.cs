@@ -3,7 +3,7 @@
 namespace UnityEngine.SocialPlatforms {
     /// <summary>A leaderboard score.</summary>
     public interface IScore {
-        long value { get; set; }
+        long value { get; }
     }
 }
 

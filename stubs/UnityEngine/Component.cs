@@ -12,7 +12,7 @@ namespace UnityEngine {
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag { get => go.tag; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);

@@ -25,7 +25,6 @@ namespace UnityEngine {
                 mine = true;
                 return own;
             }
-            set { own = value; mine = true; }
         }
         public Bounds bounds => Box(transform, Vector3.zero, Vector3.one);
 

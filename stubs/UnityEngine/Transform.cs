@@ -54,7 +54,7 @@ namespace UnityEngine {
 
         // ---- hierarchy ----
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent { get => parentT; }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

@@ -7,7 +7,7 @@ namespace com.ootii.Messages {
 
     /// <summary>What a listener receives.</summary>
     public interface IMessage {
-        string Type { get; set; }
+        string Type { get; }
     }
 
     public class Message : IMessage {
