@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine (Unity engine): Bounds. Not Unity: the least that lets the scripts run.
-using System;
-
 namespace UnityEngine {
     /// <summary>Axis-aligned box: center and extents (half the size).</summary>
-    public struct Bounds : IEquatable<Bounds> {
+    public struct Bounds {
         Vector3 m_Center, m_Extents;
 
         public Vector3 size => m_Extents * 2f;
@@ -17,10 +15,5 @@ namespace UnityEngine {
             Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
             return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
         }
-
-        public bool Equals(Bounds o) => m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents);
-        public override bool Equals(object o) => o is Bounds b && Equals(b);
-        public override int GetHashCode() => HashCode.Combine(m_Center, m_Extents);
-        public override string ToString() => "Center: " + m_Center + ", Extents: " + m_Extents;
     }
 }

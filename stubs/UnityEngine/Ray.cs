@@ -8,6 +8,5 @@ namespace UnityEngine {
 
         public Vector3 origin { get => m_Origin; }
         public Vector3 direction { get => m_Direction; }
-        public override string ToString() => "Origin: " + m_Origin + ", Dir: " + m_Direction;
     }
 }
