@@ -12,11 +12,10 @@ namespace UnityEngine {
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag { get => go.tag; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     /// <summary>A component that can be enabled; its OnEnable/OnDisable follow enabled and the object's activity.</summary>
@@ -56,10 +55,8 @@ namespace UnityEngine {
         }
     }
 
-    public class YieldInstruction { }
-
     /// <summary>A running coroutine: a stack of nested enumerators and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction {
+    public sealed class Coroutine {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
@@ -94,7 +91,7 @@ namespace UnityEngine {
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction {
+    public sealed class WaitForSeconds {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
