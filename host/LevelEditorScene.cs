@@ -106,7 +106,7 @@ public static partial class Scenes {
             GameObject row = UI(boss + "ListItem", creator.bossFightPanel.transform);
             BossListItem item = row.AddComponent<BossListItem>();
             item.bossName = boss;
-            Button button = Label("BossName", row.transform, "").gameObject.AddComponent<Button>();
+            Button button = UIButton("BossName", row.transform, "");
             button.onClick.AddListener(item.updateBossName);
             item.bossNameText = button.GetComponent<Text>();
         }
@@ -118,7 +118,7 @@ public static partial class Scenes {
             GameObject row = UI(tutorial + "ListItem", creator.tutorialPanel.transform);
             TutorialListItem item = row.AddComponent<TutorialListItem>();
             item.tutorialName = tutorial;
-            Button button = Label("TutorialName", row.transform, "").gameObject.AddComponent<Button>();
+            Button button = UIButton("TutorialName", row.transform, "");
             button.onClick.AddListener(item.updateTutorialName);
             item.tutorialNameText = button.GetComponent<Text>();
         }

@@ -220,10 +220,11 @@ public static class Program {
             if (c != null && c.enabled && go.activeInHierarchy) solid.Add(Item(go.transform));
         }
         var seen = new List<(float, string)>();
+        Transform craft = Item(player);
         foreach (GameObject go in Engine.Objects) {
             Transform root = Item(go.transform);
             float ahead = go.transform.position.z - player.position.z;
-            if (!go.activeInHierarchy || go.GetComponent<MeshRenderer>() == null || root == Item(player) || !solid.Contains(root) || ahead < 0 || ahead > range) continue;
+            if (!go.activeInHierarchy || go.GetComponent<MeshRenderer>() == null || root == craft || !solid.Contains(root) || ahead < 0 || ahead > range) continue;
             string name = root.name.Replace("(Clone)", "") + (go.transform == root ? "" : "/" + go.name);
             seen.Add((ahead, "\n  ahead " + N(ahead) + ": " + name + " y " + N(go.transform.position.y)));
         }
