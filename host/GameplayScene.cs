@@ -62,13 +62,11 @@ public static partial class Scenes {
         rootController.shakeMagnitude = 0.4f;
         rootController.shakeRoughness = 1;
         rootController.fadeInTime = 2;
-        // CameraController stops moving once the rotation matches, so each preset (and the landscape
-        // "Normal" against the starting pose) has a rotation of its own.
         CameraController.CameraSettings[] portrait = {
             Cam("Normal", new Vector3(0, 9, -16), new Vector3(15, 0, 0), 70), Cam("End", new Vector3(0, 5, -24), new Vector3(5, 0, 0), 60),
             Cam("Boss", new Vector3(0, 10, -20), new Vector3(12, 0, 0), 75), Cam("Side", new Vector3(-20, 8, 4), new Vector3(10, 80, 0), 70) };
         CameraController.CameraSettings[] landscape = {
-            Cam("Normal", new Vector3(0, 8, -14), new Vector3(13, 0, 0), 55), Cam("End", new Vector3(0, 5, -20), new Vector3(4, 0, 0), 50),
+            Cam("Normal", new Vector3(0, 8, -14), new Vector3(15, 0, 0), 55), Cam("End", new Vector3(0, 5, -20), new Vector3(4, 0, 0), 50),
             Cam("Boss", new Vector3(0, 9, -18), new Vector3(10, 0, 0), 60), Cam("Side", new Vector3(-18, 7, 4), new Vector3(8, 80, 0), 55) };
         Camera camera = MainCamera(rootController.shakerInstance.transform, portrait[0].position);
         camera.transform.localEulerAngles = portrait[0].rotation;
@@ -125,7 +123,7 @@ public static partial class Scenes {
         audio.disruptorGun = Clip("DisruptorGun");
         audio.enemyDeath = Clip("EnemyDeath");
         audio.bossIntro = Clip("BossIntro");
-        audio.textLoop = audio.SoundEffectsLoopLayer.clip = Clip("TextLoop");
+        audio.textLoop = Clip("TextLoop");
         audio.greenGemCollection = Clip("GreenGemCollection");
         audio.wallDestruction = Clip("WallDestruction");
         audio.splat = Clip("Splat");

@@ -137,9 +137,7 @@ public class AudioPlayer : MonoBehaviour
     {
         if (audioEnabled)
         {
-            // Assigns the clip to SoundEffectsLayer, while SoundEffectsLoopLayer is the one
-            // started and stopped.
-            SoundEffectsLayer.clip = textLoop;
+            SoundEffectsLoopLayer.clip = textLoop;
 
             if (play)
             {
@@ -283,6 +281,8 @@ public class AudioPlayer : MonoBehaviour
     {
         if (audioEnabled)
         {
+            EnemySoundEffectsLayer.volume = 1.0f;
+            EnemySoundEffectsLayer.pitch = 1.0f;
             EnemySoundEffectsLayer.PlayOneShot(enemyDeath);
         }
     }
@@ -291,8 +291,7 @@ public class AudioPlayer : MonoBehaviour
     {
         if (audioEnabled)
         {
-            // Volume and pitch stay set on this layer, so later enemy death sounds also play at
-            // 0.2 and the random pitch.
+            // Volume and pitch stay set on this layer until an enemy death sound sets them back.
             EnemySoundEffectsLayer.volume = 0.2f;
             EnemySoundEffectsLayer.pitch = UnityEngine.Random.Range(1.0f, 1.1f);
             EnemySoundEffectsLayer.PlayOneShot(disruptorGun);

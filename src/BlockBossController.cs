@@ -50,6 +50,11 @@ public class BlockBossController : MonoBehaviour
         MessageDispatcher.AddListener("PlayerKilled", EndEngagement);
     }
 
+    void OnDisable()
+    {
+        MessageDispatcher.RemoveListener("PlayerKilled", EndEngagement);
+    }
+
     void Update()
     {
         if (engaging)

@@ -142,11 +142,11 @@ public class CameraController : MonoBehaviour
             Quaternion startQuat = Quaternion.Euler(currentAngle.x, currentAngle.y, currentAngle.z);
             Quaternion targetQuat = Quaternion.Euler(cameras[cameraIndex].rotation.x, cameras[cameraIndex].rotation.y, cameras[cameraIndex].rotation.z);
             float angle = Quaternion.Angle(startQuat, targetQuat);
-            // Ends early once rotation matches, even if position or FOV has not arrived.
+            // Ends early once rotation and position match, even if FOV has not arrived.
             sameRotation = Mathf.Abs(angle) < 0.001f;
 
 
-            if (sameRotation)
+            if (sameRotation && transform.localPosition == cameras[cameraIndex].position)
             {
                 break;
             }

@@ -16,11 +16,19 @@ public class CameraRootController : MonoBehaviour
 
     void OnEnable()
     {
-        // Listeners are added on every enable and never removed here.
+        // Listeners are added on every enable and removed on every disable.
         MessageDispatcher.AddListener("PlayerKilled", startExplosiveShake);
         MessageDispatcher.AddListener("ShotShake", startShotShake);
         MessageDispatcher.AddListener("BossKilled", startExplosiveShake);
         MessageDispatcher.AddListener("BoostedAway", startExplosiveShake);
+    }
+
+    void OnDisable()
+    {
+        MessageDispatcher.RemoveListener("PlayerKilled", startExplosiveShake);
+        MessageDispatcher.RemoveListener("ShotShake", startShotShake);
+        MessageDispatcher.RemoveListener("BossKilled", startExplosiveShake);
+        MessageDispatcher.RemoveListener("BoostedAway", startExplosiveShake);
     }
     // Start is called before the first frame update
     void Start()

@@ -18,6 +18,7 @@ public class CombatTutorialController : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        longPressed = false;
         MessageDispatcher.AddListener("LongPressed", OnWeaponFired);
         MessageDispatcher.AddListener("Let Go", OnWeaponCeaseFire);
 

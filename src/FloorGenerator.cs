@@ -63,11 +63,10 @@ public class FloorGenerator : MonoBehaviour
 
         if(!editorMode)
         {
-            for (int i = 0; i < generatedObjects.Count; i++)
+            for (int i = generatedObjects.Count - 1; i >= 0; i--)
             {
                 if(generatedObjects[i].transform.position.z < destructionPoint)
                 {
-                    environmentPool.Despawn(generatedObjects[i]);
                     environmentPool.Despawn(generatedObjects[i]);
                     generatedObjects.Remove(generatedObjects[i]);
                 }

@@ -11,18 +11,17 @@ public class FollowPlayerScript : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // Runs in LateUpdate so the player has already moved this frame; a null player throws
-        // here.
-        this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, player.transform.position.z + zOffSet);
+        // Runs in LateUpdate so the player has already moved this frame; with no player it stays.
+        if (player != null)
+            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, player.transform.position.z + zOffSet);
 
     }
 
     void OnEnable()
     {
 
-        // Find returns null when no active "Player" exists, so this line throws rather than
-        // skipping.
-        if (GameObject.Find("Player").activeSelf)
+        // Find returns null when no active "Player" exists, and player is then left as it was.
+        if (GameObject.Find("Player") != null)
         {
             player = GameObject.Find("Player");
         }

@@ -104,15 +104,14 @@ public class InputController : MonoBehaviour
             DisableRotation, true);
         MessageDispatcher.RemoveListener("Enable Rotation",
             EnableRotation, true);
-        // These four removals leave out the true flag that their matching AddListener calls pass.
         MessageDispatcher.RemoveListener("Disable Guns",
-            DisableGuns);
+            DisableGuns, true);
         MessageDispatcher.RemoveListener("Enable Guns",
-            EnableGuns);
+            EnableGuns, true);
         MessageDispatcher.RemoveListener("Disable Boost",
-            DisableBoost);
+            DisableBoost, true);
         MessageDispatcher.RemoveListener("Enable Boost",
-            EnableBoost);
+            EnableBoost, true);
     }
 
     /// <summary>
@@ -332,9 +331,9 @@ public class InputController : MonoBehaviour
                 {
                     letGoOfScreen = false;
                 }
-                if (TouchManager.Touches[i].phase == UnityEngine.TouchPhase.Ended)
+                if (TouchManager.Touches[i].phase == UnityEngine.TouchPhase.Ended || TouchManager.Touches[i].phase == UnityEngine.TouchPhase.Canceled)
                 {
-                    // Ending any touch resets the long-press state and sends "Let Go".
+                    // Ending or cancelling any touch resets the long-press state and sends "Let Go".
                     letGoOfScreen = true;
                     longPressing = false;
                     longPressCountUp = 0f;

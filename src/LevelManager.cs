@@ -49,9 +49,9 @@ public class LevelManager : MonoBehaviour
 
     public void LoadLevel()
     {
-        // This assumes an object named "Player" exists. If it is inactive, player stays null, and
-        // the obstacles case later reads player.transform.
-        if (GameObject.Find("Player").activeSelf)
+        // If no active object named "Player" exists, player stays null, and the obstacles case
+        // later reads player.transform.
+        if (GameObject.Find("Player") != null)
         {
             player = GameObject.Find("Player");
         }        

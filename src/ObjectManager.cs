@@ -56,13 +56,11 @@ public class ObjectManager : MonoBehaviour
 		{
 			if (mResources[i] != null)
 			{
-				Destroy(mResources[i]);
-				count++;
+				Resources.UnloadAsset(mResources[i]);
 			}
+			count++;
 		}
 		
-		// The list is emptied only when no entry was null; one null entry leaves all the destroyed
-		// references in the list.
 		if (count == mResources.Count)
 		{
 			Debug.Log("ObjectManager: Resources cleared.");

@@ -119,11 +119,10 @@ public class ObstacleGenerator2 : MonoBehaviour
 
             if (!editorMode)
             {
-                for (int i = 0; i < generatedObjects.Count; i++)
+                for (int i = generatedObjects.Count - 1; i >= 0; i--)
                 {
                     if (generatedObjects[i].transform.position.z < destructionPoint)
                     {
-                        levelItemsPool.Despawn(generatedObjects[i]);
                         levelItemsPool.Despawn(generatedObjects[i]);
                         generatedObjects.Remove(generatedObjects[i]);
                     }

@@ -190,6 +190,7 @@ public class PlayerController : MonoBehaviour
         virtualRotation = 0;
         rotation = 0;
         currentLerpTime = 0;
+        rotatedVertically = false;
 
         movementEnabled = true;
     }

@@ -33,6 +33,11 @@ public class TriLevelBossController : MonoBehaviour {
         animator.SetTrigger("IntroduceBoss");
     }
 
+    private void OnDisable()
+    {
+        MessageDispatcher.RemoveListener("ModuleDestroyed", CheckForBossDeath);
+    }
+
     void Update () {
         checkNumberOfModulesCharging();
 
@@ -129,7 +134,7 @@ public class TriLevelBossController : MonoBehaviour {
     void CheckForBossDeath(IMessage rMessage)
     {
         // Indexes 0 to 2 directly, so exactly three modules are expected. defeated blocks a repeat
-        // before Destroy takes effect.
+        // before Destroy takes effect, and firing stops, as no module is left to fire.
         if (TriLevelBossModules[0].inChargeState() 
             && TriLevelBossModules[1].inChargeState() 
             && TriLevelBossModules[2].inChargeState()
@@ -137,6 +142,7 @@ public class TriLevelBossController : MonoBehaviour {
         {
             MessageDispatcher.SendMessage("BossKilled", 0);
             defeated = true;
+            firing = false;
             particlePool.Spawn("TowerDestructionParticles", transform.position, Quaternion.identity, null);
             AudioPlayer.Instance.playEnemyDeathSound();
             Destroy(transform.parent.gameObject);

@@ -40,8 +40,10 @@ public class TriLevelBossModuleController : MonoBehaviour {
 	void Update () {
 
         // == TEST CASES ==
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A)) { FireCanon(); }
         if (Input.GetKeyDown(KeyCode.S)) { SetStateToRecharge(); }
+#endif
 
 
         if (recharging)

@@ -99,4 +99,25 @@ public class BossTests : LevelTest {
         Assert.Empty(Live("TriLevelBoss(Clone)"));
         AssertTheLevelEnds(2);
     }
+
+    /// <summary>The last turret drains in a frame the boss is due to fire in (with no interval it
+    /// fires every frame): it falls and fires no more.</summary>
+    [Fact]
+    public void TriLevelBossFallsInAFrameItIsDueToFire() {
+        StartAt("Level3", 2);
+        Do("wait 4.2");
+        TriLevelBossController boss = Find<TriLevelBossController>();
+        boss.initialFiringSpeed = 0;
+        Do("wait 1");
+        Assert.True(Shots > 0);
+        foreach (TriLevelBossModuleController turret in boss.TriLevelBossModules) {
+            turret.SetCharge(1);
+            turret.gameObject.SendMessage("OnCollisionEnter", null);
+        }
+        int shots = Shots;
+        Engine.Frame();
+        Assert.Equal(shots, Shots);
+        Assert.Empty(Live("TriLevelBoss(Clone)"));
+        Assert.Equal(3, Section);
+    }
 }

@@ -22,12 +22,14 @@ public class CameraTests : EngineTest {
         AssertAt(new Vector3(0, 5, -24), new Vector3(5, 0, 0), 60);
     }
 
+    /// <summary>The landscape "Normal" preset has the starting pose's rotation: the camera still
+    /// moves to its position.</summary>
     [Fact]
     public void LandscapeOptionTakesTheLandscapePresets() {
         Do("pref LANDSCAPEORIENTATION 1");
         Boot();
         Do("level 2", "wait 3.3");
-        AssertAt(new Vector3(0, 8, -14), new Vector3(13, 0, 0), 55);
+        AssertAt(new Vector3(0, 8, -14), new Vector3(15, 0, 0), 55);
     }
 
     [Fact]

@@ -17,6 +17,7 @@ public class DialogTests : LevelTest {
         string part = Dialog;
         Assert.InRange(part.Length, 1, First.Length - 1);
         Assert.StartsWith(part, First);
+        Assert.Contains("[AudioSource] Play TextLoop", Output);
         Do("wait 0.05");
         Assert.True(Dialog.Length > part.Length);
 

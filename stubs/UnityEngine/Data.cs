@@ -69,6 +69,15 @@ namespace UnityEngine {
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type systemTypeInstance) {
+            Object asset = Find(path, systemTypeInstance);
+            if (asset != null) asset.isAsset = true;
+            return asset;
+        }
+
+        /// <summary>Frees a loaded asset: it is gone (equals null), and a later Load reads it afresh.</summary>
+        public static void UnloadAsset(Object assetToUnload) => assetToUnload.destroyed = true;
+
+        static Object Find(string path, Type systemTypeInstance) {
             if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) {
                 var f = File0(path, ".json") ?? File0(path, ".txt");
                 if (f != null) return new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) };

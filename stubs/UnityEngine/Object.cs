@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine {
     /// <summary>Base of everything the engine owns; a destroyed object equals null.</summary>
     public class Object {
-        internal bool destroyed;
+        internal bool destroyed, isAsset;
         string objName;
 
         public virtual string name { get => objName; set => objName = value; }
@@ -24,9 +24,10 @@ namespace UnityEngine {
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        /// <summary>Destroys at the end of the frame (or after t seconds).</summary>
+        /// <summary>Destroys at the end of the frame (or after t seconds); an asset is refused, as Unity refuses it.</summary>
         public static void Destroy(Object obj, float t = 0f) {
             if (obj is null || obj.destroyed) return;
+            if (obj.isAsset) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
             Engine.QueueDestroy(obj, t);
         }
 
