@@ -23,7 +23,7 @@ public class ObjectManagerTests : EngineTest {
     }
 
     [Fact]
-    public void ClearedResourcesAreDestroyedAndLoadedAfresh() {
+    public void ClearedResourcesAreUnloadedAndLoadedAfresh() {
         Object first = ObjectManager.LoadResource("", "levels");
         ObjectManager.ClearResources();
         Engine.Frame();
