@@ -262,6 +262,7 @@ public class MenuNavigation : MonoBehaviour {
       // Entries are matched by index only. rObject is just the object that gets reactivated.
       if (index.x == objInfo.btnToRemove.x && index.y == objInfo.btnToRemove.y) {
         removable.RemoveAt (q);
+        q--;
       }
     }
 
@@ -271,6 +272,7 @@ public class MenuNavigation : MonoBehaviour {
 			if (index.x == mSkippedIndex [m].x) {
 				if (index.y == mSkippedIndex [m].y) {
 					mSkippedIndex.RemoveAt (m);
+					m--;
 				}
 			}
 		}
@@ -542,10 +544,10 @@ public class MenuNavigation : MonoBehaviour {
 		{
 		case NavDirection.Vertical:
 			UpdateColumn (decrease);
-			// LS_Y was read this frame and passed the 0.9 check, so the loop runs at least once.
-			// startedButton therefore clears only after a 0.1 s wait, which spaces out repeated
-			// stick moves.
-			while(decrease ? LS_Y >= 0.9f || DP_Y >= 0.9f : LS_Y <= -0.9f || DP_Y <= -0.9f) 
+			// LS_Y was read this frame and passed the 0.9 check, so the wait runs. startedButton
+			// therefore clears only after 0.1 s, when Update starts the next move, which spaces
+			// out repeated stick moves.
+			if(decrease ? LS_Y >= 0.9f || DP_Y >= 0.9f : LS_Y <= -0.9f || DP_Y <= -0.9f) 
 			{
 				yield return new WaitForSeconds(.1f);
 				startedButton = false;
@@ -555,13 +557,15 @@ public class MenuNavigation : MonoBehaviour {
 			// Stick right arrives as decrease = true. It is flipped so it moves like RightArrow,
 			// which calls UpdateColumn(false).
 			UpdateColumn (!decrease);
-			while(decrease ? LS_X >= 0.9f || DP_X >= 0.9f : LS_X <= -0.9f || DP_X <= -0.9f)
+			if(decrease ? LS_X >= 0.9f || DP_X >= 0.9f : LS_X <= -0.9f || DP_X <= -0.9f)
 			{
 				yield return new WaitForSeconds(.1f);
 				startedButton = false;
 			}
 			break;
 		case NavDirection.Both:
+			// Each coroutine makes one move and ends once it clears startedButton, so Update starts
+			// the next move and only one coroutine runs at a time.
 			if (decrease) 
 			{
 				while(LS_X >= 0.9f || DP_X >= 0.9f)
@@ -569,6 +573,7 @@ public class MenuNavigation : MonoBehaviour {
 					UpdateColumn (!decrease);
 					yield return new WaitForSeconds(.1f);
 					startedButton = false;
+					yield break;
 				}
 				while(LS_Y >= 0.9f || DP_Y >= 0.9f)
 				{
@@ -577,6 +582,7 @@ public class MenuNavigation : MonoBehaviour {
 					UpdateRow (decrease);
 					yield return new WaitForSeconds(.1f);
 					startedButton = false;
+					yield break;
 				}
 			}
 			else
@@ -586,12 +592,14 @@ public class MenuNavigation : MonoBehaviour {
 					UpdateColumn (!decrease);
 					yield return new WaitForSeconds(.1f);
 					startedButton = false;
+					yield break;
 				}
 				while(LS_Y <= -0.9f || DP_Y <= -0.9f) 
 				{
 					UpdateRow (decrease);
 					yield return new WaitForSeconds(.1f);
 					startedButton = false;
+					yield break;
 				}
 			}
 			break;
@@ -916,8 +924,13 @@ public class MenuNavigation : MonoBehaviour {
 	public void Reset(bool resetBoth)
 	{
 		mColumnIndex = 0;
+		// Starts at the first row with a button left, then passes over a hidden first button as a
+		// move to the right would.
 		if (resetBoth) {
-			mRowIndex = 0;
+			mRowIndex = (int)FindFirstValidIndex ().x;
+		}
+		if (IsBadIndex (mRowIndex, mColumnIndex)) {
+			CheckForValidIndex (true, false);
 		}
 	}
 	public void Reset()

@@ -293,7 +293,11 @@ public class MenuNavigation_GUI : MonoBehaviour
 			{
 				//Invoke the scripts methods when the button is pressed
 				if(GUI.Button(rows[i].columns[j], "Button")) 
+				{
+					mRowIndex = i;
+					mColumnIndex = j;
 					InvokeCurrentButton();
+				}
 			}
 		}
 		
@@ -443,16 +447,16 @@ public class MenuNavigation_GUI : MonoBehaviour
 	//it continues to auto navigate due to passing back to itself again. Pretty cool!
 	public IEnumerator DelayButtonChange(bool decrease)
 	{
-		// Cleared only after a wait inside a loop, so a repeated move needs the stick to be held
-		// past 0.1 seconds.
+		// Cleared only after a wait, so a repeated move needs the stick to be held past 0.1
+		// seconds.
 		startedButton = true;
 		switch(direction)
 		{
 			case NavDirection.Vertical:
-				// Moves once immediately, then the loop only waits; Update starts the next
+				// Moves once immediately, then only waits; Update starts the next
 				// coroutine after startedButton clears, which produces the auto-repeat.
 				UpdateColumn(decrease);
-				while (decrease ? (LS_Y >= 0.9f || DP_Y >= 0.9f) : (LS_Y <= -0.9f || DP_Y <= -0.9f))
+				if (decrease ? (LS_Y >= 0.9f || DP_Y >= 0.9f) : (LS_Y <= -0.9f || DP_Y <= -0.9f))
 				{
 					yield return new WaitForSeconds(0.1f);
 					startedButton = false;
@@ -461,7 +465,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				
 			case NavDirection.Horizontal:
 				UpdateColumn(!decrease);
-				while (decrease ? (LS_X >= 0.9f || DP_X >= 0.9f) : (LS_X <= -0.9f || DP_X <= -0.9f))
+				if (decrease ? (LS_X >= 0.9f || DP_X >= 0.9f) : (LS_X <= -0.9f || DP_X <= -0.9f))
 				{
 					yield return new WaitForSeconds(0.1f);
 					startedButton = false;
@@ -473,17 +477,19 @@ public class MenuNavigation_GUI : MonoBehaviour
 				{
 					while (LS_X >= 0.9f || DP_X >= 0.9f)
 					{
-						// Here the move sits inside the loop, so holding the stick repeats it
-						// every 0.1 seconds from this coroutine as well.
+						// The coroutine ends once it clears startedButton, so Update starts the
+						// next move and only one coroutine runs at a time.
 						UpdateColumn(!decrease);
 						yield return new WaitForSeconds(0.1f);
 						startedButton = false;
+						yield break;
 					}
 					while (LS_Y >= 0.9f || DP_Y >= 0.9f)
 					{
 						UpdateRow(decrease);
 						yield return new WaitForSeconds(0.1f);
 						startedButton = false;
+						yield break;
 					}
 				}
 				else
@@ -493,12 +499,14 @@ public class MenuNavigation_GUI : MonoBehaviour
 						UpdateColumn(!decrease);
 						yield return new WaitForSeconds(0.1f);
 						startedButton = false;
+						yield break;
 					}
 					while (LS_Y <= -0.9f || DP_Y <= -0.9f)
 					{
 						UpdateRow(decrease);
 						yield return new WaitForSeconds(0.1f);
 						startedButton = false;
+						yield break;
 					}
 				}
 				break;
@@ -874,9 +882,11 @@ public class MenuNavigation_GUI : MonoBehaviour
 	public void Reset() { Reset(true); }
 	public void Reset(bool resetBoth)
 	{
-		// Resets position only; skipped cells are not checked, so (0, 0) may be a removed cell.
+		// Starts at the first row with a cell left; a removed first cell is passed over as a move
+		// to the right would.
 		mColumnIndex = 0;
-		if (resetBoth) mRowIndex = 0;
+		if (resetBoth) mRowIndex = (int)FindFirstValidIndex().x;
+		if (IsBadIndex(mRowIndex, mColumnIndex)) CheckForValidIndex(true, false);
 	}
 	
 	//Depending on the last row accessed, returns the maximum value of the columns. If out of bounds will return the last 

@@ -105,6 +105,23 @@ public class MainMenuTests : EngineTest {
         Assert.Equal(-100, HighlightY);
     }
 
+    /// <summary>The key's move, then one each 0.1 s or so once the axis is past 0.9 (0.3 s), round
+    /// the wrapping menus: four moves by 0.53 s, seven by 0.9 s (the GUI menu's in the vertical case only).</summary>
+    [Theory]
+    [InlineData("DownArrow", MenuNavigation.NavDirection.Vertical, "0.53", 200f)]
+    [InlineData("RightArrow", MenuNavigation.NavDirection.Both, "0.9", -100f)]
+    public void HoldingAnArrowKeyMovesAtASteadyPace(string key, MenuNavigation.NavDirection direction, string wait, float y) {
+        Boot();
+        MenuNavigation nav = Find<MenuNavigation>();
+        MenuNavigation_GUI gui = Find<MenuNavigation_GUI>();
+        nav.direction = direction;
+        nav.wrapHighlight = gui.wrapHighlight = true;
+        gui.rows[0].gButtons[0] = gui.rows[0].gButtons[2] = null;
+        Do("hold " + key, "wait " + wait, "release " + key, "key Return");
+        Assert.Equal(y, HighlightY);
+        Assert.Equal(direction == MenuNavigation.NavDirection.Vertical, Output.Contains("Button has been pressed!"));
+    }
+
     [Fact]
     public void NavigatorStartsPastARemovedFirstButtonAndStaysThere() {
         MenuWithout(0, Platform.Android);
@@ -163,6 +180,14 @@ public class MainMenuTests : EngineTest {
         Do("mouse down 0 500 1000", "mouse up 0 500 1000");
         Assert.DoesNotContain("Button has been pressed!", Output);
         Do("mouse down 0 100 1880", "mouse up 0 100 1880");
+        Assert.Contains("Button has been pressed!", Output);
+    }
+
+    [Fact]
+    public void ClickOnAGuiButtonInvokesItNotTheHighlightedOne() {
+        Boot();
+        Find<MenuNavigation_GUI>().rows[0].gButtons[0] = null;
+        Do("mouse down 0 100 1830", "mouse up 0 100 1830");
         Assert.Contains("Button has been pressed!", Output);
     }
 }
