@@ -100,7 +100,7 @@ public class DialogManager : MonoBehaviour
     void Update()
     {
         // Keyboard D advances dialog for testing in the editor.
-        if (Input.GetKeyDown(KeyCode.D))
+        if (Input.GetKeyDown(KeyCode.D) && dialogCanvas.isActiveAndEnabled)
         {
             showNextDialog();
         }

@@ -22,10 +22,14 @@ public class GameplayUIController : MonoBehaviour
 
     void OnEnable()
     {
-        // No OnDisable removal here, so the listeners stay registered after this component is
-        // disabled.
         com.ootii.Messages.MessageDispatcher.AddListener("Show Game UI", ShowGameUI);
         com.ootii.Messages.MessageDispatcher.AddListener("Hide Game UI", HideGameUI);
+    }
+
+    void OnDisable()
+    {
+        com.ootii.Messages.MessageDispatcher.RemoveListener("Show Game UI", ShowGameUI);
+        com.ootii.Messages.MessageDispatcher.RemoveListener("Hide Game UI", HideGameUI);
     }
 
     void ShowGameUI(com.ootii.Messages.IMessage message)
