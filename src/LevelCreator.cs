@@ -233,7 +233,7 @@ public class LevelCreator : MonoBehaviour {
     public void calculateTotalNumberofFragments() {
         int totalFragments = 0;
 
-        if (level.levelSections != null || this.level.levelSections.Count > 1) {
+        if (level.levelSections != null && this.level.levelSections.Count > 0) {
             for (int i = 0; i < this.level.levelSections.Count; i++) {
 
                 if (this.level.levelSections[i].obstacles != null) {
@@ -318,6 +318,11 @@ public class LevelCreator : MonoBehaviour {
     void updateDialogList() {
         for (int i = 0; i < dialogList.transform.childCount; i++) {
             Destroy(dialogList.transform.GetChild(i).gameObject);
+        }
+
+        // A new dialog section has no dialog list yet.
+        if (level.levelSections[currentIndex].dialogs == null) {
+            this.level.levelSections[currentIndex].dialogs = new List<Dialog>();
         }
 
             for (int i = 0; i < level.levelSections[currentIndex].dialogs.Count; i++) {

@@ -143,6 +143,7 @@ public class LevelEditorTests : EngineTest {
 
     [Theory]
     [InlineData("obstacles", "ObstaclesPanel")]
+    [InlineData("dialog", "DialogPanel")]
     [InlineData("bossFight", "BossFightPanel")]
     [InlineData("tutorial", "TutorialPanel")]
     [InlineData("interval", null)]
