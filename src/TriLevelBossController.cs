@@ -59,18 +59,18 @@ public class TriLevelBossController : MonoBehaviour {
     void checkNumberOfModulesCharging()
     {
         // adapt speed
-        int tmp = 0;
+        int numberOfModulesCharging = 0;
         for (int i = 0; i < TriLevelBossModules.Length; i++)
         {
             if (TriLevelBossModules[i].inChargeState())
             {
-                tmp++;
+                numberOfModulesCharging++;
             }
         }
         // firingSpeed is the interval between shots. With initialFiringSpeed 1, any charging
         // module gives 1.5 s; none gives 1 s.
-        if (tmp >= 1 && tmp < 2) { firingSpeed = initialFiringSpeed + (initialFiringSpeed / 2); }
-        else if (tmp > 1) { firingSpeed = initialFiringSpeed + (initialFiringSpeed / 2); }
+        if (numberOfModulesCharging >= 1 && numberOfModulesCharging < 2) { firingSpeed = initialFiringSpeed + (initialFiringSpeed / 2); }
+        else if (numberOfModulesCharging > 1) { firingSpeed = initialFiringSpeed + (initialFiringSpeed / 2); }
         else { firingSpeed = initialFiringSpeed; }
     }
 
