@@ -295,13 +295,13 @@ public class MenuNavigation : MonoBehaviour {
 			return;
 		}
 		counters.Sort ();
-		int temp = counters [counters.Count - 1];
+		int maxColumns = counters [counters.Count - 1];
 		counters.Clear ();
 		for (int g = 0; g < rows.Count; g++) {
 			if (rows [g] != null) {
-				if (rows [g].columns.Count < temp) {
+				if (rows [g].columns.Count < maxColumns) {
 					int missing = rows [g].columns.Count;
-					for (int f = missing; f < temp; f++) {
+					for (int f = missing; f < maxColumns; f++) {
 						mSkippedIndex.Add (new Vector2 (g, f));
 					}
 				}
@@ -320,19 +320,19 @@ public class MenuNavigation : MonoBehaviour {
 			return;
 		}
 
-		bool bBreak = false;
+		bool hasBadRow = false;
 		int index = -1;
 		// The loop does not stop, so the error names the last empty row.
 		for (int q = 0; q < rows.Count; q++) {
 			if (rows [q] != null) {
 				if (rows [q].columns.Count == 0) {
-					bBreak = true;
+					hasBadRow = true;
 					index = q;
 				}
 			}
 		}
 
-		if (bBreak) {
+		if (hasBadRow) {
 			Debug.LogError ("MenuNavigation: Row " + index + " has a column count of zero! You need at least one column in a row.");
       bGlobalError = true;
 			return;
@@ -398,15 +398,15 @@ public class MenuNavigation : MonoBehaviour {
     if (rows.Count == 0)
       return;
 
-    bool bBreak = false;
+    bool hasBadRow = false;
     for (int j = 0; j < rows.Count; j++) {
       if (rows [j] != null) {
         if (rows [j].columns.Count == 0) {
-          bBreak = true;
+          hasBadRow = true;
         }
       }
     }
-    if (bBreak)
+    if (hasBadRow)
       return;
 
     switch (direction)
