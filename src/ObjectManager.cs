@@ -17,7 +17,7 @@ public class ObjectManager : MonoBehaviour
 	public static Object LoadResource(string path, string prefabName)
 	{
 		Object obj = null;
-		bool bUnload = false;
+		bool bFound = false;
 		
 		//Loop through to find the previously added resource and return that
 		for (int i = 0; i < mResources.Count; i++)
@@ -28,12 +28,12 @@ public class ObjectManager : MonoBehaviour
 					// Matched by asset name only, so two prefabs with the same name in different
 					// folders resolve to whichever was cached first.
 					obj = mResources[i];
-					bUnload = true;
+					bFound = true;
 				}
 		}
 		
 		//Load a resource if not previously loaded
-		if (!bUnload)
+		if (!bFound)
 		{
 			obj = Resources.Load(path + prefabName);
 			// A failed load is still added as null; later lookups skip null entries, so each miss
