@@ -38,13 +38,13 @@ public class ObstaclePositionGenerator
         obstacles.Insert(obstacles.Count, sectionEndTriggerObstacle);
 
         //Get the starting position of the level
-        int firstObstacleHeight = 40;
+        int firstObstacleDistance = 40;
         //The starting position is offset from the player's current position, so don't reset the position to 0, 0, 0
         float playerZPosition = initialPlayerPosition.z;
 
         // Example: player at z 100 puts the start trigger at 140, then each obstacle sits its
         // predecessor's distanceToNextObstacle further on.
-        float sectionZPosition = playerZPosition + firstObstacleHeight;
+        float sectionZPosition = playerZPosition + firstObstacleDistance;
 
         //Set positions for all obstacles
         for (int newObstacleIndex = 0; newObstacleIndex < obstacles.Count; newObstacleIndex++)
