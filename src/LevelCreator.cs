@@ -194,8 +194,8 @@ public class LevelCreator : MonoBehaviour {
             levelItemsPool.Despawn(editorCursor.transform.GetChild(i).gameObject);
         }
 
-        GameObject newInstantiatedObject = levelItemsPool.SpawnGO(obstacleName,editorCursor.transform.position,
-                                                                    Quaternion.identity, editorCursor.transform);
+        levelItemsPool.SpawnGO(obstacleName,editorCursor.transform.position,
+                               Quaternion.identity, editorCursor.transform);
 
         currentlySelectedObstacle = obstacleName;
     }
@@ -363,9 +363,9 @@ public class LevelCreator : MonoBehaviour {
         }
 
         for (int i = 0; i < GameManager.Instance.levels.levels.Count(); i++) {
-            GameObject level = Instantiate(levelListPrefab, Vector3.zero, Quaternion.identity, levelList.transform);
-            level.GetComponent<LevelListItem>().levelNameText.text = GameManager.Instance.levels.levels[i].levelName;
-            level.GetComponent<LevelListItem>().fileName = GameManager.Instance.levels.levels[i].fileName;
+            GameObject levelItem = Instantiate(levelListPrefab, Vector3.zero, Quaternion.identity, levelList.transform);
+            levelItem.GetComponent<LevelListItem>().levelNameText.text = GameManager.Instance.levels.levels[i].levelName;
+            levelItem.GetComponent<LevelListItem>().fileName = GameManager.Instance.levels.levels[i].fileName;
         }
     }
 
@@ -408,9 +408,9 @@ public class LevelCreator : MonoBehaviour {
         }
 
 
-        string inputString = JsonUtility.ToJson(level);
+        string levelJson = JsonUtility.ToJson(level);
         
-        print(inputString);
+        print(levelJson);
         // Writes into the project's Assets folder, so saving only works when the editor runs
         // inside the Unity Editor; an existing file with the same level name is overwritten.
         string filePath = "Assets/Resources/Levels/" + this.level.name+".json";
@@ -418,7 +418,7 @@ public class LevelCreator : MonoBehaviour {
         using (FileStream fs = new FileStream(filePath, FileMode.Create)) {
             using (StreamWriter writer = new StreamWriter(fs)) {
 
-                writer.Write(inputString);
+                writer.Write(levelJson);
 
             }
         }
