@@ -8,14 +8,12 @@ public class LevelParser
 
     public static Level LoadLevel(string levelJson)
     {
-        Level gameLevel = JsonUtility.FromJson<Level>(levelJson);
-        return gameLevel;
+        return JsonUtility.FromJson<Level>(levelJson);
     }
 
     public static MenuLevels LoadMenuLevels(string levelsJson)
     {
-        MenuLevels gameLevels = JsonUtility.FromJson<MenuLevels>(levelsJson);
-        return gameLevels;
+        return JsonUtility.FromJson<MenuLevels>(levelsJson);
     }
 
 }

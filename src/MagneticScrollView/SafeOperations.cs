@@ -9,20 +9,17 @@ namespace MagneticScrollView
 		{
 			// An empty type array rather than null, so the constructor overload taking components
 			// is used.
-			GameObject go = NewGameObject(name, (Transform)null, new System.Type[0]);
-			return go;
+			return NewGameObject(name, (Transform)null, new System.Type[0]);
 		}
 
 		public static GameObject NewGameObject(string name, Transform parent)
 		{
-			GameObject go = NewGameObject(name, parent, (System.Type[])null);
-			return go;
+			return NewGameObject(name, parent, (System.Type[])null);
 		}
 
 		public static GameObject NewGameObject(string name, params System.Type[] components)
 		{
-			GameObject go = NewGameObject(name, (Transform)null, components);
-			return go;
+			return NewGameObject(name, (Transform)null, components);
 		}
 
 		/// <summary>
@@ -49,8 +46,7 @@ namespace MagneticScrollView
 
 		public static GameObject Instantiate(GameObject target)
 		{
-			GameObject go = UnityEngine.Object.Instantiate(target);
-			return go;
+			return UnityEngine.Object.Instantiate(target);
 		}
 
 		public static GameObject Instantiate(GameObject target, Transform parent)
@@ -69,8 +65,7 @@ namespace MagneticScrollView
 
 		public static T SafeAddComponent<T>(this GameObject gameObject) where T : Component
 		{
-			T component = gameObject.AddComponent<T>();
-			return component;
+			return gameObject.AddComponent<T>();
 		}
 	}
 }
