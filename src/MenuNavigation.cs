@@ -964,28 +964,22 @@ public class MenuNavigation : MonoBehaviour {
 
 	float Get_LS_X()
 	{
-		float value = 0;
-		value = Input.GetAxis ("Horizontal");
-		return value;
+		return Input.GetAxis ("Horizontal");
 	}
 
 	float Get_LS_Y()
 	{
-		float value = 0;
-		value = Input.GetAxis ("Vertical");
-		return value;
+		return Input.GetAxis ("Vertical");
 	}
 
 	float Get_DP_X()
 	{
-		float value = 0;
-		return value;
+		return 0;
 	}
 
 	float Get_DP_Y()
 	{
-		float value = 0;
-		return value;
+		return 0;
 	}
 
   void OnApplicationQuit()

@@ -909,34 +909,24 @@ public class MenuNavigation_GUI : MonoBehaviour
 	//Gets the raw axis value of the X axis using the left stick
 	float Get_LS_X()
 	{
-		float x = 0;
-		
 		// Reads the input manager's Horizontal axis, which may be smoothed, so it can take a few
 		// frames to pass 0.9.
-		x = Input.GetAxis("Horizontal");
-		
-		return x;
+		return Input.GetAxis("Horizontal");
 	}
 	//Gets the rax axis value of the Y axis using the left stick
 	float Get_LS_Y()
 	{
-		float y = 0;
-		
-		y = Input.GetAxis("Vertical");
-		
-		return y;
+		return Input.GetAxis("Vertical");
 	}
 	//Gets the X axis value of the D-pad (unused)
 	float Get_DP_X()
 	{
-		float x = 0;
 		// Always 0, so the D-pad conditions in the checks never fire.
-		return x;
+		return 0;
 	}
 	//Gets the Y axis value of the D-pad (unused)
 	float Get_DP_Y()
 	{
-		float y = 0;
-		return y;
+		return 0;
 	}
 }
