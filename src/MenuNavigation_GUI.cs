@@ -233,7 +233,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				// A row of 2 columns in a 4-wide grid adds (row, 2) and (row, 3), so movement
 				// never lands past a short row's end.
 				for (int j = iMissing; j < iMaxColumns; j++)	//Start at the columns limit and push that column into the skip list
-					mSkippedIndex.Add(new Vector2((float)i, (float)j));   
+					mSkippedIndex.Add(new Vector2(i, j));   
 			}
 		}
 	}
@@ -387,7 +387,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 			// position.
 			if (mHistory.Count > 3)
 				mHistory.RemoveAt(0);
-			mHistory.Add(new Vector2((float)mRowIndex, (float)mColumnIndex));
+			mHistory.Add(new Vector2(mRowIndex, mColumnIndex));
 		}
 		mLastRow = mRowIndex;
 		mLastCol = mColumnIndex;
@@ -663,7 +663,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				if (!IsBadIndex(iRow, i))
 				{
 					//Set index data
-					vIndex = new Vector2((float)iRow, (float)i);
+					vIndex = new Vector2(iRow, i);
 					bFound = true;
 					break;
 				}
@@ -674,7 +674,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 					if (i <= 0 && !wrapHighlight)
 					{
 						//Go forward a step
-						vIndex = new Vector2((float)iRow, (float)(iCol+1));
+						vIndex = new Vector2(iRow, iCol+1);
 						bFound = true;
 						break;
 					}
@@ -715,7 +715,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				if (!IsBadIndex(iRow, i))
 				{
 					//Set index data
-					vIndex = new Vector2((float)iRow, (float)i);
+					vIndex = new Vector2(iRow, i);
 					bFound = true;
 					break;
 				}
@@ -726,7 +726,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 					if (i >= ColumnMax(iRow) && !wrapHighlight)
 					{
 						//Go backwards a step
-						vIndex = new Vector2((float)iRow, (float)(iCol-1));
+						vIndex = new Vector2(iRow, iCol-1);
 						bFound = true;
 						break;
 					}
@@ -759,7 +759,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				if (!IsBadIndex(i, iCol))
 				{
 					//Set index data
-					vIndex = new Vector2((float)i, (float)iCol);
+					vIndex = new Vector2(i, iCol);
 					bFound = true;
 					break;
 				}
@@ -768,7 +768,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 					if (i <= 0 && !wrapHighlight)
 					{
 						//Go forward a step
-						vIndex = new Vector2((float)(iRow + 1), (float)iCol);
+						vIndex = new Vector2(iRow + 1, iCol);
 						bFound = true;
 						break;
 					}
@@ -806,7 +806,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				if (!IsBadIndex(i, iCol))
 				{
 					//Set index data
-					vIndex = new Vector2((float)i, (float)iCol);
+					vIndex = new Vector2(i, iCol);
 					bFound = true;
 					break;
 				}
@@ -817,7 +817,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 					if (i >= RowMax() && !wrapHighlight)
 					{
 						//Go backwards a step
-						vIndex = new Vector2((float)(iRow - 1), (float)iCol);
+						vIndex = new Vector2(iRow - 1, iCol);
 						bFound = true;
 						break;
 					}
@@ -834,7 +834,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 	//Returns whether an index is skipped or not
 	bool IsBadIndex(int row, int column)
 	{
-		Vector2 index = new Vector2((float)row, (float)column);
+		Vector2 index = new Vector2(row, column);
 		return IsBadIndex(index);
 	}
 	bool IsBadIndex(Vector2 index)
@@ -867,7 +867,7 @@ public class MenuNavigation_GUI : MonoBehaviour
 				if (!IsBadIndex(i, j))
 				{
 					//Set index data
-					vIndex = new Vector2((float)i, (float)j);
+					vIndex = new Vector2(i, j);
 					bFound = true;
 					break;
 				}
