@@ -89,10 +89,10 @@ public class BlockBossController : MonoBehaviour
     void SwitchGunPosition()
     {
         // switch position
-        gunPosition = gunPositions[UnityEngine.Random.Range(0, 3)];
+        gunPosition = gunPositions[UnityEngine.Random.Range(0, gunPositions.Length)];
 
         // change rotation
-        rotation = gunRotations[UnityEngine.Random.Range(0, 2)];
+        rotation = gunRotations[UnityEngine.Random.Range(0, gunRotations.Length)];
 
         // change position
         gun.transform.DOLocalMoveY(gunPosition, 1).SetEase(Ease.OutBack).OnComplete(fireProjectile);

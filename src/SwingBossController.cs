@@ -42,10 +42,10 @@ public class SwingBossController : MonoBehaviour
             {
                 // Rerolls until the free level differs from the last one, so the gap never stays
                 // on the same level twice running.
-                int level = Random.Range(0, 3);
+                int level = Random.Range(0, levels.Length);
                 while (level == previouslyFiredLevel)
                 {
-                    level = Random.Range(0, 3);
+                    level = Random.Range(0, levels.Length);
                 }
                 FireOtherLevels(level);
                 previouslyFiredLevel = level;
