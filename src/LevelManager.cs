@@ -32,8 +32,8 @@ public class LevelManager : MonoBehaviour
         Instance = this;
         // A SKIPSTORYOPTION value of 1 turns off story dialog. A missing key or any other value
         // leaves it on.
-        int storyEnabledPlayerpref = PlayerPrefs.GetInt(OutRushConstants.Option.SKIPSTORYOPTION.ToString(), 0);
-        if (storyEnabledPlayerpref == 1)
+        int skipStoryPlayerpref = PlayerPrefs.GetInt(OutRushConstants.Option.SKIPSTORYOPTION.ToString(), 0);
+        if (skipStoryPlayerpref == 1)
         {
             storyEnabled = false;
         }
