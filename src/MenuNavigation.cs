@@ -645,7 +645,7 @@ public class MenuNavigation : MonoBehaviour {
 		int indexColumn = mColumnIndex;
 		int indexRow = mRowIndex;
 
-		Vector2 wrapAround = new Vector2 (0, 0);
+		Vector2 validIndex = new Vector2 (0, 0);
 
 		// The target is recomputed once per skip-list entry, each pass starting from the last
 		// result. Skipped is true only for an entry that matches the current target. With an empty
@@ -655,38 +655,38 @@ public class MenuNavigation : MonoBehaviour {
 				if (indexRow == mSkippedIndex [i].x) {
 					if (indexColumn == mSkippedIndex [i].y) {
 						if (column) {
-							wrapAround = GetNextValidIndex (true, column, decrease, indexRow, indexColumn);
-							indexColumn = (int)wrapAround.y;
+							validIndex = GetNextValidIndex (true, column, decrease, indexRow, indexColumn);
+							indexColumn = (int)validIndex.y;
 						} else {
-							wrapAround = GetNextValidIndex (true, column, decrease, indexRow, indexColumn);		
-							indexRow = (int)wrapAround.x;
+							validIndex = GetNextValidIndex (true, column, decrease, indexRow, indexColumn);		
+							indexRow = (int)validIndex.x;
 						}
 					} else {
             if (column) {
-              wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
-              indexColumn = (int)wrapAround.y;
+              validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
+              indexColumn = (int)validIndex.y;
             } else {
-              wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
-              indexRow = (int)wrapAround.x;
+              validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
+              indexRow = (int)validIndex.x;
             }
           }
 				} else {
           if (column) {
-            wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
-            indexColumn = (int)wrapAround.y;
+            validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
+            indexColumn = (int)validIndex.y;
           } else {
-            wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
-            indexRow = (int)wrapAround.x;
+            validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
+            indexRow = (int)validIndex.x;
           }
         }
 			}
 		} else {
       if (column) {
-        wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
-        indexColumn = (int)wrapAround.y;
+        validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);
+        indexColumn = (int)validIndex.y;
       } else {
-        wrapAround = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
-        indexRow = (int)wrapAround.x;
+        validIndex = GetNextValidIndex (false, column, decrease, indexRow, indexColumn);	
+        indexRow = (int)validIndex.x;
       }
     }
 
